@@ -1,0 +1,8 @@
+using UnityEngine;
+public class JavaCallBradge : MonoBehaviour {
+
+    public void HandleJavaCall()
+    {
+    }
+
+}
