@@ -65,4 +65,13 @@ public class GameConfig
     public bool stateFlag4;
 
     public Vector3 savedPosition;
+
+    public bool continueUsed;
+    public int ballSortingOrder;
+    public float sessionTop;
+    public bool settingsOpen;
+    public bool useRewardUpgrade;
+    public bool rankPageOpen;
+    public float recoverTime;
+    public float timealready;
 }

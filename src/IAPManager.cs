@@ -92,7 +92,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
         GameObject player = GameObject.Find("Player");
         if (player && player.GetComponent<PlayerController>().status ==PlayerController.PlayerState.Reloading) {
-            player.GetComponent<PlayerController>().RefreshMainUIIfItem();
+            player.GetComponent<PlayerController>().RefreshExtraUi();
         }
 
         Debug.Log("price " + m_StoreController.products.WithID(ITEM_NOADS).metadata.localizedPrice);

@@ -88,7 +88,7 @@ public partial class PlayerController : MonoBehaviour
     IEnumerator GameOver(GameObject col)
     {
         status = PlayerState.Dying;
-        GameConfig.GetInstance().gameCounter++;
+        GameConfig.GetInstance().playCount++;
 
         GameObject[] coinsObjs = GameObject.FindGameObjectsWithTag("Coin_y");
         foreach (GameObject k in coinsObjs)
@@ -337,7 +337,7 @@ public partial class PlayerController : MonoBehaviour
         status = PlayerState.PreGameOver;
         // A game that was already continued goes straight to results; otherwise the continue offer
         // is decided by the reward check on the Android side.
-        if (!GameConfig.GetInstance().continueGameState)
+        if (!GameConfig.GetInstance().continueUsed)
         {
             adsBridge.Call("sendToRemoteSessions", "game_sessions");
             adsBridge.Call("sendToRemoteTime", "game_time", playTime);
@@ -378,13 +378,13 @@ public partial class PlayerController : MonoBehaviour
         if (currentScore > prev && currentScore != 0)
         {
             GameProgress.GetInstance().SetBestScore(currentScore);
-            GameOverBestScore.text = StringTable.GetInstance.GetTextValue("NewRecord") + " !";
+            GameOverBestScore.text = StringTable.GetInstance.GetText("NewRecord") + " !";
             StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
             StartCoroutine(shiningNewRecord(GameOverBestScore, scale));
         }
         else
         {
-            GameOverBestScore.text = StringTable.GetInstance.GetTextValue("BestScore") + ": " + prev.ToString();
+            GameOverBestScore.text = StringTable.GetInstance.GetText("BestScore") + ": " + prev.ToString();
             // The first game of a session only seeds the session top without announcing it.
             if (GameConfig.GetInstance().sessionTop == 0)
             {
@@ -393,7 +393,7 @@ public partial class PlayerController : MonoBehaviour
             else if (currentScore > GameConfig.GetInstance().sessionTop && currentScore != 0)
             {
                 GameConfig.GetInstance().sessionTop = currentScore;
-                GameOverBestScore.text = StringTable.GetInstance.GetTextValue("SessionRecord") + " !";
+                GameOverBestScore.text = StringTable.GetInstance.GetText("SessionRecord") + " !";
                 StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
                 StartCoroutine(shiningNewRecord(GameOverBestScore, scale));
             }
@@ -413,7 +413,7 @@ public partial class PlayerController : MonoBehaviour
                         // A score equal to today's record does not replace it.
                         if (currentScore > float.Parse(daoi))
                         {
-                            GameOverBestScore.text = StringTable.GetInstance.GetTextValue("DailyRecord") + " !";
+                            GameOverBestScore.text = StringTable.GetInstance.GetText("DailyRecord") + " !";
                             StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
                             StartCoroutine(shiningNewRecord(GameOverBestScore, scale));
                             GameProgress.GetInstance().SetDailyRecord(currentScore.ToString());
@@ -422,7 +422,7 @@ public partial class PlayerController : MonoBehaviour
                     }
                     else
                     {
-                        GameOverBestScore.text = StringTable.GetInstance.GetTextValue("DailyRecord") + " !";
+                        GameOverBestScore.text = StringTable.GetInstance.GetText("DailyRecord") + " !";
                         StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
                         StartCoroutine(shiningNewRecord(GameOverBestScore, scale));
                         GameProgress.GetInstance().SetDailyRecord(currentScore.ToString());
@@ -431,7 +431,7 @@ public partial class PlayerController : MonoBehaviour
                 }
                 else
                 {
-                    GameOverBestScore.text = StringTable.GetInstance.GetTextValue("DailyRecord") + " !";
+                    GameOverBestScore.text = StringTable.GetInstance.GetText("DailyRecord") + " !";
                     StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
                     StartCoroutine(shiningNewRecord(GameOverBestScore, scale));
                     GameProgress.GetInstance().SetDailyRecord(currentScore.ToString());
@@ -469,7 +469,7 @@ public partial class PlayerController : MonoBehaviour
     }
     public void bonusButtonClick()
     {
-        GameConfig.GetInstance().rewardType = GameConfig.SettingKind.Fourth;
+        GameConfig.GetInstance().settingKind = GameConfig.SettingKind.Fourth;
         // Throws if called before ShowGameOverResults has set autoReturnCoroutine.
         StopCoroutine(autoReturnCoroutine);
         adsBridge.Call("sendToRemoteAds", "button_reward_bonus_click");

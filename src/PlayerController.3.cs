@@ -56,7 +56,7 @@ public partial class PlayerController : MonoBehaviour {
         RefreshUpgradeTexts();
         RefreshUi();
         RefreshCoinText();
-        if (GameConfig.GetInstance().isOfflineGet)
+        if (GameConfig.GetInstance().firstLaunch)
         {
             ShowOfflineReward();
             CheckDailyReset();
@@ -98,7 +98,7 @@ public partial class PlayerController : MonoBehaviour {
     {
         // The flag is cleared first so that later RefreshGameState calls do not show the reward
         // panel again.
-        GameConfig.GetInstance().isOfflineGet = false;
+        GameConfig.GetInstance().firstLaunch = false;
 
         string offlineDateString = GameProgress.GetInstance().GetTimeStamp();
        
@@ -176,7 +176,7 @@ public partial class PlayerController : MonoBehaviour {
     {
         // Marks which reward the pending ad is for, so the ad-completion handler can route to
         // CollectOfflineDouble.
-        GameConfig.GetInstance().gameType = GameConfig.SettingKind.Second;
+        GameConfig.GetInstance().settingKind = GameConfig.SettingKind.Second;
         adsBridge.Call("sendToRemoteAds", new object[] { "button_reward_offline_click" });
         adsBridge.Call("showReward", new object[] { "ad_reward_offline_show", "ad_reward_offline_click" });
     }
@@ -642,11 +642,11 @@ public partial class PlayerController : MonoBehaviour {
 
         // Each spawned ball sorts one order below the previous one, so newer balls draw behind
         // older ones. The shared counter keeps falling for the rest of the session.
-        int sort_Index = GameConfig.GetInstance().ballSortingNumb - 1;
+        int sort_Index = GameConfig.GetInstance().ballSortingOrder - 1;
         activeBall.GetComponent<SpriteRenderer>().sortingOrder = sort_Index;
         balls_TMPro.sortingOrder = sort_Index;
 
-        GameConfig.GetInstance().ballSortingNumb = sort_Index;
+        GameConfig.GetInstance().ballSortingOrder = sort_Index;
 
         activeBall.transform.DOMove(new Vector3(0, 3f, 0), 2);
 

@@ -99,7 +99,7 @@ public partial class PlayerController : MonoBehaviour {
 			// pendingUpgrade must be set before showReward, because the ad callback reads it to
 			// decide which stat to raise.
 			this.pendingUpgrade = "speed";
-			GameConfig.GetInstance().rewardKind = GameConfig.SettingKind.Third;
+			GameConfig.GetInstance().settingKind = GameConfig.SettingKind.Third;
 			adsBridge.Call("sendToRemoteAds", new object[] {"button_reward_upgrade_click"});
 			adsBridge.Call("showReward", new object[] {"ad_reward_upgrade_show", "ad_reward_upgrade_click"});
 		} else {
@@ -129,7 +129,7 @@ public partial class PlayerController : MonoBehaviour {
 		if (GameConfig.GetInstance().useRewardUpgrade) {
 			this.rewardUpgradeCalledBack("false");
 			this.pendingUpgrade = "power";
-			GameConfig.GetInstance().rewardKind = GameConfig.SettingKind.Third;
+			GameConfig.GetInstance().settingKind = GameConfig.SettingKind.Third;
 			adsBridge.Call("sendToRemoteAds", new object[] {"button_reward_upgrade_click"});
 			adsBridge.Call("showReward", new object[] {"ad_reward_upgrade_show", "ad_reward_upgrade_click"});
 		} else {
@@ -159,7 +159,7 @@ public partial class PlayerController : MonoBehaviour {
 		if (GameConfig.GetInstance().useRewardUpgrade) {
 			this.rewardUpgradeCalledBack("false");
 			this.pendingUpgrade = "coin";
-			GameConfig.GetInstance().rewardKind = GameConfig.SettingKind.Third;
+			GameConfig.GetInstance().settingKind = GameConfig.SettingKind.Third;
 			adsBridge.Call("sendToRemoteAds", new object[] {"button_reward_upgrade_click"});
 			adsBridge.Call("showReward", new object[] {"ad_reward_upgrade_show", "ad_reward_upgrade_click"});
 		} else {
@@ -187,7 +187,7 @@ public partial class PlayerController : MonoBehaviour {
 		if (GameConfig.GetInstance().useRewardUpgrade) {
 			this.rewardUpgradeCalledBack("false");
 			this.pendingUpgrade = "offline";
-			GameConfig.GetInstance().rewardKind = GameConfig.SettingKind.Third;
+			GameConfig.GetInstance().settingKind = GameConfig.SettingKind.Third;
 			adsBridge.Call("sendToRemoteAds", new object[] {"button_reward_upgrade_click"});
 			adsBridge.Call("showReward", new object[] {"ad_reward_upgrade_show", "ad_reward_upgrade_click"});
 		} else {
@@ -260,7 +260,7 @@ public partial class PlayerController : MonoBehaviour {
 		// The state is set to Continue before the ad is shown, and rewardKind First marks the
 		// reward as a continue.
 		status = PlayerController.PlayerState.Continue;
-		GameConfig.GetInstance().rewardKind = GameConfig.SettingKind.First;
+		GameConfig.GetInstance().settingKind = GameConfig.SettingKind.First;
 		adsBridge.Call("sendToRemoteAds", new object[] {"button_reward_continue_click"});
 		adsBridge.Call("showReward", new object[] {"ad_reward_continue_show", "ad_reward_continue_click"});
 	}
@@ -334,7 +334,7 @@ public partial class PlayerController : MonoBehaviour {
 	}
 
 	public void RefreshUpgradeTexts() {
-		fireSpeedValue.text = GameProgress.GetInstance().GetFireSpeed().ToString() + " " + StringTable.GetInstance.GetString("FireSpeedUnit");
+		fireSpeedValue.text = GameProgress.GetInstance().GetFireSpeed().ToString() + " " + StringTable.GetInstance.GetText("FireSpeedUnit");
 		firePowerValue.text = GameProgress.GetInstance().GetFirePower().ToString() + "%";
 		coinsRateValue.text = GameProgress.GetInstance().GetCoinsRate().ToString() + "%";
 		offlineEaringValue.text = GameProgress.GetInstance().GetOfflineEarning().ToString() + "%";

@@ -189,31 +189,31 @@ public partial class PlayerController : MonoBehaviour
             Application.systemLanguage == SystemLanguage.ChineseSimplified ||
             Application.systemLanguage == SystemLanguage.ChineseTraditional)
         {
-            GameConfig.GetInstance().language = "Chinese";
+            GameConfig.GetInstance().languageFile = "Chinese";
         }
         else if (Application.systemLanguage == SystemLanguage.French)
         {
-            GameConfig.GetInstance().language = "French";
+            GameConfig.GetInstance().languageFile = "French";
         }
         else if (Application.systemLanguage == SystemLanguage.Portuguese)
         {
-            GameConfig.GetInstance().language = "Portuguese";
+            GameConfig.GetInstance().languageFile = "Portuguese";
         }
         else if (Application.systemLanguage == SystemLanguage.Indonesian)
         {
-            GameConfig.GetInstance().language = "Indonesian";
+            GameConfig.GetInstance().languageFile = "Indonesian";
         }
         else if (Application.systemLanguage == SystemLanguage.Korean)
         {
-            GameConfig.GetInstance().language = "Korean";
+            GameConfig.GetInstance().languageFile = "Korean";
         }
         else if (Application.systemLanguage == SystemLanguage.Arabic)
         {
-            GameConfig.GetInstance().language = "Arabic";
+            GameConfig.GetInstance().languageFile = "Arabic";
         }
         else
         {
-            GameConfig.GetInstance().language = "English";
+            GameConfig.GetInstance().languageFile = "English";
         }
     }
 
@@ -229,7 +229,7 @@ public partial class PlayerController : MonoBehaviour
 
     void Update()
     {
-        PlayClickEvent();
+        HandleInput();
         ReleaseKinematicBalls();
         if (status == PlayerState.Continue)
         {
@@ -252,8 +252,8 @@ public partial class PlayerController : MonoBehaviour
     {
         if (pauseStatus)
         {
-            string timeStamp = GameProgress.Instance().GetUnixTimeNow();
-            GameProgress.Instance().SetTimeStamp(timeStamp);
+            string timeStamp = GameProgress.GetInstance().GetUnixTimeNow();
+            GameProgress.GetInstance().SetTimeStamp(timeStamp);
         }
     }
     public void InitializeScreen()
@@ -263,13 +263,13 @@ public partial class PlayerController : MonoBehaviour
         GameConfig.GetInstance().rankPageOpen = false;
         ScreenshowPlayer();
         ScreenUpgradeInit();
-        if (GameProgress.Instance().GetInstance())
+        if (GameProgress.GetInstance().IsTutorialComplete())
         {
             status = PlayerState.Reloading;
         }
         else
         {
-            status = PlayerState.Tutorial;
+            status = PlayerState.Start;
         }
 
         currentScore = 0;
@@ -279,7 +279,7 @@ public partial class PlayerController : MonoBehaviour
         GameConfig.GetInstance().timealready = 0;
         cloudIndex = 0;
 
-        StartCoroutine(CloudAnimation(GameProgress.Instance().GetSkin()));
+        StartCoroutine(CloudAnimation(GameProgress.GetInstance().GetSkin()));
         
     }
     public void ShowQuitPanel()
@@ -299,160 +299,160 @@ public partial class PlayerController : MonoBehaviour
     {
         for (int i = 0; i < skinMaterials.Length; i++)
         {
-            if (!GameProgress.Instance().IsSkinUnlocked(i))
+            if (!GameProgress.GetInstance().IsSkinUnlocked(i))
             {
                 if (i == 1)
                 {
-                    if (GameProgress.Instance().GetGamesNum() >= 5)
+                    if (GameProgress.GetInstance().GetGamesNum() >= 5)
                     {
-                        ShowAchievement(1, StringTable.GetInstance.LanguageStringFromKey("Play5Games"));
-                        GameProgress.Instance().Set5Games();
-                        GameProgress.Instance().UnlockSkin(1);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(1);
+                        ShowAchievement(1, StringTable.GetInstance.GetText("Play5Games"));
+                        GameProgress.GetInstance().Set5Games();
+                        GameProgress.GetInstance().UnlockSkin(1);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(1);
                     }
                 }
                 else if (i == 2)
                 {
-                    if (GameProgress.Instance().GetGamesNum() >= 25)
+                    if (GameProgress.GetInstance().GetGamesNum() >= 25)
                     {
-                        ShowAchievement(2, StringTable.GetInstance.LanguageStringFromKey("Play25Games"));
-                        GameProgress.Instance().Set25Games();
-                        GameProgress.Instance().UnlockSkin(2);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(2);
+                        ShowAchievement(2, StringTable.GetInstance.GetText("Play25Games"));
+                        GameProgress.GetInstance().Set25Games();
+                        GameProgress.GetInstance().UnlockSkin(2);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(2);
                     }
                 }
                 else if (i == 3)
                 {
-                    if (GameProgress.Instance().GetBestScore() >= 1000)
+                    if (GameProgress.GetInstance().GetBestScore() >= 1000)
                     {
-                        ShowAchievement(3, StringTable.GetInstance.LanguageStringFromKey("Get1000Scores"));
-                        GameProgress.Instance().Set1000ScoreReached();
-                        GameProgress.Instance().UnlockSkin(3);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(3);
+                        ShowAchievement(3, StringTable.GetInstance.GetText("Get1000Scores"));
+                        GameProgress.GetInstance().Set1000ScoreReached();
+                        GameProgress.GetInstance().UnlockSkin(3);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(3);
                     }
                 }
                 else if (i == 4)
                 {
-                    if (GameProgress.Instance().GetFireSpeed() >= 50)
+                    if (GameProgress.GetInstance().GetFireSpeed() >= 50)
                     {
-                        ShowAchievement(4, StringTable.GetInstance.LanguageStringFromKey("UpGradeFireSpeedTo50"));
-                        GameProgress.Instance().Set50Bps();
-                        GameProgress.Instance().UnlockSkin(4);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(4);
+                        ShowAchievement(4, StringTable.GetInstance.GetText("UpGradeFireSpeedTo50"));
+                        GameProgress.GetInstance().Set50Bps();
+                        GameProgress.GetInstance().UnlockSkin(4);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(4);
                     }
                 }
                 else if (i == 5)
                 {
-                    if (GameProgress.Instance().GetFirePower() >= 300)
+                    if (GameProgress.GetInstance().GetFirePower() >= 300)
                     {
-                        ShowAchievement(5, StringTable.GetInstance.LanguageStringFromKey("UpgradeFirePowerTo300"));
-                        GameProgress.Instance().Set300Power();
-                        GameProgress.Instance().UnlockSkin(5);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(5);
+                        ShowAchievement(5, StringTable.GetInstance.GetText("UpgradeFirePowerTo300"));
+                        GameProgress.GetInstance().Set300Power();
+                        GameProgress.GetInstance().UnlockSkin(5);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(5);
                     }
                 }
                 else if (i == 6)
                 {
-                    if (GameProgress.Instance().GetBlastBallNum() >= 1000)
+                    if (GameProgress.GetInstance().GetBlastBallNum() >= 1000)
                     {
-                        ShowAchievement(6, StringTable.GetInstance.LanguageStringFromKey("Blast1000Balls"));
-                        GameProgress.Instance().Set1000BallsBlast();
-                        GameProgress.Instance().UnlockSkin(6);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(6);
+                        ShowAchievement(6, StringTable.GetInstance.GetText("Blast1000Balls"));
+                        GameProgress.GetInstance().Set1000BallsBlast();
+                        GameProgress.GetInstance().UnlockSkin(6);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(6);
                     }
                 }
                 else if (i == 7)
                 {
-                    if (GameProgress.Instance().GetCoinsRate() >= 500)
+                    if (GameProgress.GetInstance().GetCoinsRate() >= 500)
                     {
-                        ShowAchievement(7, StringTable.GetInstance.LanguageStringFromKey("UpgradeCoinTo500"));
-                        GameProgress.Instance().Set500Coins();
-                        GameProgress.Instance().UnlockSkin(7);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(7);
+                        ShowAchievement(7, StringTable.GetInstance.GetText("UpgradeCoinTo500"));
+                        GameProgress.GetInstance().Set500Coins();
+                        GameProgress.GetInstance().UnlockSkin(7);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(7);
                     }
                 }
                 else if (i == 8)
                 {
-                    if (GameProgress.Instance().GetBlastBallNum() >= 10000)
+                    if (GameProgress.GetInstance().GetBlastBallNum() >= 10000)
                     {
-                        ShowAchievement(8, StringTable.GetInstance.LanguageStringFromKey("Blast10000Balls"));
-                        GameProgress.Instance().Set10000BallsBlast();
-                        GameProgress.Instance().UnlockSkin(8);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(8);
+                        ShowAchievement(8, StringTable.GetInstance.GetText("Blast10000Balls"));
+                        GameProgress.GetInstance().Set10000BallsBlast();
+                        GameProgress.GetInstance().UnlockSkin(8);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(8);
                     }
                 }
                 else if (i == 9)
                 {
-                    if (GameProgress.Instance().GetBestScore() >= 25000)
+                    if (GameProgress.GetInstance().GetBestScore() >= 25000)
                     {
-                        ShowAchievement(9, StringTable.GetInstance.LanguageStringFromKey("Get25000Scores"));
-                        GameProgress.Instance().Set25000Score();
-                        GameProgress.Instance().UnlockSkin(9);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(9);
+                        ShowAchievement(9, StringTable.GetInstance.GetText("Get25000Scores"));
+                        GameProgress.GetInstance().Set25000Score();
+                        GameProgress.GetInstance().UnlockSkin(9);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(9);
                     }
                 }
                 else if (i == 10)
                 {
-                    if (GameProgress.Instance().GetBestScore() >= 50000)
+                    if (GameProgress.GetInstance().GetBestScore() >= 50000)
                     {
-                        ShowAchievement(10, StringTable.GetInstance.LanguageStringFromKey("Get50000Scores"));
-                        GameProgress.Instance().Set50000Score();
-                        GameProgress.Instance().UnlockSkin(10);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(10);
+                        ShowAchievement(10, StringTable.GetInstance.GetText("Get50000Scores"));
+                        GameProgress.GetInstance().Set50000Score();
+                        GameProgress.GetInstance().UnlockSkin(10);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(10);
                     }
                 }
                 else if (i == 11)
                 {
-                    if (GameProgress.Instance().GetGamesNum() >= 100)
+                    if (GameProgress.GetInstance().GetGamesNum() >= 100)
                     {
-                        ShowAchievement(11, StringTable.GetInstance.LanguageStringFromKey("Play100Games"));
-                        GameProgress.Instance().Set100Games();
-                        GameProgress.Instance().UnlockSkin(11);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(11);
+                        ShowAchievement(11, StringTable.GetInstance.GetText("Play100Games"));
+                        GameProgress.GetInstance().Set100Games();
+                        GameProgress.GetInstance().UnlockSkin(11);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(11);
                     }
                 }
                 else if (i == 12)
                 {
-                    if (GameProgress.Instance().GetCheckedNum() >= 2)
+                    if (GameProgress.GetInstance().GetCheckedNum() >= 2)
                     {
-                        ShowAchievement(12, StringTable.GetInstance.LanguageStringFromKey("Checked2Days"));
-                        GameProgress.Instance().Set1Day();
-                        GameProgress.Instance().UnlockSkin(12);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(12);
+                        ShowAchievement(12, StringTable.GetInstance.GetText("Checked2Days"));
+                        GameProgress.GetInstance().Set1Day();
+                        GameProgress.GetInstance().UnlockSkin(12);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(12);
                     }
                 }
                 else if (i == 13)
                 {
-                    if (GameProgress.Instance().GetCheckedNum() >= 3)
+                    if (GameProgress.GetInstance().GetCheckedNum() >= 3)
                     {
-                        ShowAchievement(13, StringTable.GetInstance.LanguageStringFromKey("Checked3Days"));
-                        GameProgress.Instance().Set3Days();
-                        GameProgress.Instance().UnlockSkin(13);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(13);
+                        ShowAchievement(13, StringTable.GetInstance.GetText("Checked3Days"));
+                        GameProgress.GetInstance().Set3Days();
+                        GameProgress.GetInstance().UnlockSkin(13);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(13);
                     }
                 }
                 else if (i == 14)
                 {
-                    if (GameProgress.Instance().GetCheckedNum() >= 7)
+                    if (GameProgress.GetInstance().GetCheckedNum() >= 7)
                     {
-                        ShowAchievement(14, StringTable.GetInstance.LanguageStringFromKey("Checked7Days"));
-                        GameProgress.Instance().Set7Days();
-                        GameProgress.Instance().UnlockSkin(14);
-                        GameProgress.Instance().AddLockedSkinNum(1);
-                        GameProgress.Instance().UnlockNewSkin(14);
+                        ShowAchievement(14, StringTable.GetInstance.GetText("Checked7Days"));
+                        GameProgress.GetInstance().Set7Days();
+                        GameProgress.GetInstance().UnlockSkin(14);
+                        GameProgress.GetInstance().AddLockedSkinNum(1);
+                        GameProgress.GetInstance().UnlockNewSkin(14);
                     }
                 }
             }
