@@ -5,7 +5,7 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-    static GameObject[] Balls() =>
+    internal static GameObject[] Balls() =>
         new[] { "Ball_s", "Ball_m", "Ball_l", "Ball_xl" }.SelectMany(GameObject.FindGameObjectsWithTag).ToArray();
 
     static GameObject Ball(string tag, string number, string original, float x = 0, float y = 2)
