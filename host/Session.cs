@@ -84,7 +84,7 @@ public class Session
             if (text != null && !string.IsNullOrEmpty(text.text)) s.AppendLine("  " + go.name + ": " + text.text);
         }
         string Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length.ToString(Inv);
-        s.AppendLine($"balls: s={Count("Ball_s")} m={Count("Ball_m")} l={Count("Ball_l")} xl={Count("Ball_xl")}  coins in play: {Count("Coin_y")}");
+        s.AppendLine($"balls: s={Count("Ball_s")} m={Count("Ball_m")} l={Count("Ball_l")} xl={Count("Ball_xl")}  coins in play: {Count("Coin_y")}  projectiles: {Count("Fire")}");
         s.AppendLine("launcher x: " + Player.transform.position.x.ToString("F2", Inv));
         return s.ToString();
     }
