@@ -35,10 +35,7 @@ namespace UnityEngine.UI
         public float value;
     }
 
-    public class Toggle : MonoBehaviour
-    {
-        public bool isOn;
-    }
+    public class Toggle : MonoBehaviour { }
 }
 
 namespace TMPro
