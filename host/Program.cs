@@ -21,7 +21,7 @@ public static class Program
             {
                 if (!session.Run(line)) break;
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException)
             {
                 Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
             }

@@ -37,7 +37,11 @@ public class Session
             case "move": Input.Drag(F(1), F(2)); Frames(1); break;
             case "up": Input.Release(); Frames(1); break;
             case "tap": Input.Press(F(1), F(2)); Frames(1); Input.Release(); Frames(1); break;
-            case "send": Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
+            case "send":
+                // A purchase is granted by the store alone, never by a typed message.
+                if (w[2] == "BuySuccess") throw new ArgumentException("purchases come from the store");
+                Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+                break;
             case "trigger": Find(w[1]).SendMessage("OnTriggerEnter2D", Other(w[2], Find(w[1])).GetComponent<Collider2D>()); break;
             case "collide":
                 GameObject other = Other(w[2], Find(w[1]));

@@ -133,6 +133,7 @@ public class MenuTests : GameTest
     {
         LaunchMenu();
         Assert.True(Player.noadsButton.gameObject.activeSelf);
+        Assert.Throws<ArgumentException>(() => Game.Run("send Player BuySuccess noads"));
         Run("send IAPManager BuyByKey noads");
         Assert.Contains("OnPurchaseFailed", Output);
         Assert.False(Progress.HasNoAds());
