@@ -257,7 +257,7 @@ public partial class PlayerController : MonoBehaviour {
 	}
 
 	public void continueButtonClick() {
-		// The state is set to Continue before the ad is shown, and rewardKind First marks the
+		// The state is set to Continue before the ad is shown, and settingKind First marks the
 		// reward as a continue.
 		status = PlayerController.PlayerState.Continue;
 		GameConfig.GetInstance().settingKind = GameConfig.SettingKind.First;
