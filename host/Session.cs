@@ -26,8 +26,8 @@ public class Session
     /// <summary>Carries out one command line; false once the game has quit.</summary>
     public bool Run(string line)
     {
-        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0 || w[0].StartsWith("#")) return !Engine.QuitRequested;
+        string[] w = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return !Engine.QuitRequested;
         float F(int i) => float.Parse(w[i], Inv);
         switch (w[0])
         {
@@ -70,7 +70,7 @@ public class Session
         GameObject other = GameObject.FindGameObjectsWithTag(tag).FirstOrDefault();
         if (other != null) return other;
         other = GameScene.Prefabs.TryGetValue(tag, out GameObject prefab)
-            ? UnityEngine.Object.Instantiate(prefab, near.transform.position, Quaternion.identity)
+            ? UnityEngine.Object.Instantiate(prefab)
             : new GameObject(tag, typeof(Collider2D), typeof(Rigidbody2D)) { tag = tag };
         other.transform.position = near.transform.position;
         return other;
