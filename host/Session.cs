@@ -42,10 +42,11 @@ public class Session
                 if (w[2] == "BuySuccess") throw new ArgumentException("purchases come from the store");
                 Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
                 break;
-            case "trigger": Find(w[1]).SendMessage("OnTriggerEnter2D", Other(w[2], Find(w[1])).GetComponent<Collider2D>()); break;
+            case "trigger":
             case "collide":
-                GameObject other = Other(w[2], Find(w[1]));
-                Find(w[1]).SendMessage("OnCollisionEnter2D", new Collision2D(other, new ContactPoint2D(other.transform.position)));
+                GameObject target = Find(w[1]), other = Other(w[2], target);
+                if (w[0] == "trigger") target.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>());
+                else target.SendMessage("OnCollisionEnter2D", new Collision2D(other, new ContactPoint2D(other.transform.position)));
                 break;
             case "pause": Engine.Broadcast("OnApplicationPause", true); break;
             case "resume": Engine.Broadcast("OnApplicationPause", false); break;
