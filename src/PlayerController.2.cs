@@ -378,6 +378,9 @@ public partial class PlayerController : MonoBehaviour
         if (currentScore > prev && currentScore != 0)
         {
             GameProgress.GetInstance().SetBestScore(currentScore);
+            GameConfig.GetInstance().sessionTop = currentScore;
+            GameProgress.GetInstance().SetDailyRecord(currentScore.ToString());
+            GameProgress.GetInstance().SetDailyRecordDay(DateTime.Now.ToLongDateString());
             GameOverBestScore.text = StringTable.GetInstance.GetText("NewRecord") + " !";
             StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
             StartCoroutine(shiningNewRecord(GameOverBestScore, scale));

@@ -84,9 +84,8 @@ public partial class PlayerController : MonoBehaviour {
         System.DateTime dateTemp = System.DateTime.Today;
 
         int day = GameProgress.GetInstance().GetLastCheckin();
-        // Compares day-of-year only. When a new year starts, the stored day (e.g. 365) is greater
-        // than today's, so no check-in counts until the date passes it again.
-        if (dateTemp.DayOfYear > day)
+        // Compares day-of-year only: any day other than the stored one counts.
+        if (dateTemp.DayOfYear != day)
         {
             GameProgress.GetInstance().AddCheckedNum(1);
             GameProgress.GetInstance().SetLastCheckin(dateTemp.DayOfYear);
@@ -340,7 +339,7 @@ public partial class PlayerController : MonoBehaviour {
                         }
                         else
                         {
-                            AddScore(1);
+                            AddScore(0);
                         }
 
                         startPosition = Input.mousePosition;

@@ -38,10 +38,10 @@ public partial class PlayerController : MonoBehaviour
     {
         GameConfig.GetInstance().useRewardUpgrade = ready == "true";
         Texture icon = GameConfig.GetInstance().useRewardUpgrade ? watchVideo : coinImage;
-        fireSpeedButton.GetComponentInChildren<RawImage>().texture = icon;
-        firePowerButton.GetComponentInChildren<RawImage>().texture = icon;
-        coinsRateButton.GetComponentInChildren<RawImage>().texture = icon;
-        offlineEaringButton.GetComponentInChildren<RawImage>().texture = icon;
+        fireSpeedButton.GetComponentInChildren<RawImage>(true).texture = icon;
+        firePowerButton.GetComponentInChildren<RawImage>(true).texture = icon;
+        coinsRateButton.GetComponentInChildren<RawImage>(true).texture = icon;
+        offlineEaringButton.GetComponentInChildren<RawImage>(true).texture = icon;
         if (!GameConfig.GetInstance().useRewardUpgrade)
         {
             ScreenUpgradeInit();
@@ -103,8 +103,13 @@ public partial class PlayerController : MonoBehaviour
         recoil.Append(playerBody.transform.DOMoveY(bodyStartY, 0.04f));
     }
 
+    // Where InitializeScreen found the camera; each shake starts from there.
+    Vector3 cameraRestPosition;
+
     public void ShakeCamera(float duration, float strength)
     {
+        Camera.main.transform.DOKill();
+        Camera.main.transform.position = cameraRestPosition;
         Camera.main.transform.DOShakePosition(duration, strength);
     }
 

@@ -277,6 +277,8 @@ public partial class PlayerController : MonoBehaviour
         GameConfig.GetInstance().recoverTime = 0;
         bodyStartY = playerBody.transform.position.y;
         GameConfig.GetInstance().timealready = 0;
+        GameConfig.GetInstance().continueUsed = false;
+        cameraRestPosition = Camera.main.transform.position;
         cloudIndex = 0;
 
         StartCoroutine(CloudAnimation(GameProgress.GetInstance().GetSkin()));

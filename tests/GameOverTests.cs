@@ -77,6 +77,10 @@ public class GameOverTests : GameTest
         GameOver();
         Assert.Equal(PlayerController.PlayerState.GameOverShown, Player.status);
         Assert.Contains("android> sendToRemoteContinueSessions(game_continue_sessions)", Output);
+
+        Run("tap 270 700", "frames 1", "tap 270 480");
+        GameOver();
+        Assert.Equal(PlayerController.PlayerState.PreGameOver, Player.status);
     }
 
     [Fact]
@@ -108,7 +112,11 @@ public class GameOverTests : GameTest
         PlayAndScore(2500);
         Assert.Equal("New record !", Player.GameOverBestScore.text);
         Assert.Equal(2500, Progress.GetBestScore());
-        Assert.Equal(4, Progress.GetGamesNum());
+        Run("tap 270 700", "frames 1");
+
+        PlayAndScore(2400);
+        Assert.Equal("Best score: 2500", Player.GameOverBestScore.text);
+        Assert.Equal(5, Progress.GetGamesNum());
     }
 
     [Fact]

@@ -38,6 +38,9 @@ public class MenuTests : GameTest
         Assert.Equal(20, Progress.GetCoinsRate());
         Assert.Equal("8", Player.coinsRatePrice.text);
         Assert.Equal(0, Progress.GetCurrentCoins());
+
+        Run("tap 270 480", "send Player rewardUpgradeCalledBack true");
+        Assert.Same(Player.watchVideo, Player.coinsRateButton.GetComponentInChildren<RawImage>(true).texture);
     }
 
     static string MinutesAgo(int minutes) => (long.Parse(GameProgress.GetInstance().GetUnixTimeNow()) - minutes * 60).ToString();
@@ -90,6 +93,10 @@ public class MenuTests : GameTest
         Launch();
         Assert.Equal(2, Progress.GetCheckedNum());
         Assert.False(Player.achivementPannel.activeSelf);
+
+        Progress.SetLastCheckin(DateTime.Today.DayOfYear + 1);
+        Launch();
+        Assert.Equal(3, Progress.GetCheckedNum());
     }
 
     [Fact]

@@ -61,6 +61,8 @@ public class PlayTests : GameTest
         Assert.Equal(1.35f, Player.transform.position.x, 2);
         Run("move 535 200", "frames 5");
         Assert.Equal(1.35f, Player.transform.position.x, 2);
+        Run("move 100 200", "move 50 200");
+        Assert.Equal("0", Player.PlayingScore.text);
         Run("frames 10", "up");
         Assert.Single(GameObject.FindGameObjectsWithTag("Fire"));
 

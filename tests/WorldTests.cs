@@ -55,7 +55,10 @@ public class WorldTests : GameTest
             Assert.Equal(new Vector3(1, -4, 0), ParticleManager.Instance.ParticleSmoke.transform.position);
             Assert.Same(audio.crashClip, audio.audioSource.clip);
             UnityEngine.Object.Destroy(ball);
+            Run("frames 1");
         }
+        Run("wait 0.2");
+        Assert.Equal(new Vector3(0, 0, -10), Camera.main.transform.position);
         GameObject coin = Make("Coin_y", new Vector3(0, -4, 0), new Vector2(0.5f, -2));
         ParticleManager.Instance.ParticleSmoke.Stop();
         Run("collide Quad Coin_y");
