@@ -44,7 +44,11 @@ public static class GameScene
         Fill(audioManager, audio, true, 0);
 
         GameObject stage = World("SkinAnimation", null, 0, 0, typeof(SkinAnimation));
-        Fill(stage.GetComponent<SkinAnimation>(), stage, false, 0);
+        SkinAnimation skins = stage.GetComponent<SkinAnimation>();
+        skins.island = World("island", stage, 0, 0);
+        skins.island.SetActive(false);
+        skins.tree = World("tree", skins.island, 0, 0);
+        Fill(skins, stage, false, 0);
 
         BuildPlayer(prefabs);
     }
@@ -112,7 +116,7 @@ public static class GameScene
         p.continuButton = Ui<Button>("continuButton", canvas, 270, 420, 240, 80, typeof(Image));
         p.continuButton.gameObject.SetActive(false);
         p.counter = Ui<Text>("counter", p.continuButton.gameObject, 270, 420, 60, 60);
-        p.tapToSkip = Label("tapToSkip", canvas, 270, 150, "TapToSkip");
+        p.tapToSkip = Label("tapToSkip", p.continuButton.gameObject, 270, 150, "TapToSkip");
         p.tapToSkip.gameObject.SetActive(false);
         p.bonusPanel = Ui<RawImage>("bonusPanel", p.GameOverPannel, 270, 300, 300, 80);
         p.bonusCoinsText = Ui<Text>("bonusCoinsText", p.bonusPanel.gameObject, 270, 300, 200, 50);

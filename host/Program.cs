@@ -1,5 +1,6 @@
 // The console host that plays Unity's part: it builds "GameScene" and reads one command a line on standard input.
 using System;
+using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -10,7 +11,7 @@ public static class Program
         string prefs = "playerprefs.txt";
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
-            if (args[i] == "--lang") language = Enum.Parse<SystemLanguage>(args[i + 1], true);
+            if (args[i] == "--lang" && !Enum.TryParse(args[i + 1], true, out language)) language = SystemLanguage.English;
             else if (args[i] == "--prefs") prefs = args[i + 1];
         }
         Session session = new Session(prefs, language);
@@ -21,7 +22,7 @@ public static class Program
             {
                 if (!session.Run(line)) break;
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException || e is TargetParameterCountException)
             {
                 Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
             }

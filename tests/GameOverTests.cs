@@ -40,6 +40,7 @@ public class GameOverTests : GameTest
         Run("wait 3.2");
         Assert.Equal(PlayerController.PlayerState.GameOverShown, Player.status);
         Assert.False(Player.continuButton.gameObject.activeSelf);
+        Assert.False(Player.tapToSkip.gameObject.activeInHierarchy);
 
         LaunchPlaying();
         GameOver();

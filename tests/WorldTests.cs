@@ -108,7 +108,7 @@ public class WorldTests : GameTest
         Progress.SetSkin(1);
         LaunchMenu();
         SkinAnimation stage = SkinAnimation.Instance;
-        Assert.True(stage.island.activeSelf && stage.boat.activeSelf);
+        Assert.True(stage.tree.activeInHierarchy && stage.boat.activeSelf);
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Cloud").Length);
         Run("tap 270 480", "wait 2");
         float swayed = stage.tree.transform.eulerAngles.z;
