@@ -333,14 +333,7 @@ public partial class PlayerController : MonoBehaviour {
                 {
                     if (startPosition != Input.mousePosition)
                     {
-                        if (Input.mousePosition.x > startPosition.x)
-                        {
-                            AddScore(0);
-                        }
-                        else
-                        {
-                            AddScore(0);
-                        }
+                        AddScore(0);
 
                         startPosition = Input.mousePosition;
 
