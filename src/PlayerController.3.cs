@@ -527,22 +527,23 @@ public partial class PlayerController : MonoBehaviour {
         ball_UITe.text = Mathf.Ceil(ballNum).ToString();
 
         int tempBallNumMulti = 0;
+        float labelNum = ballNum;
 
-        while (ballNum >= 1000)
+        while (labelNum >= 1000)
         {
-            ballNum /= 1000;
+            labelNum /= 1000;
             tempBallNumMulti++;
         }
         // Only levels 0 and 1 get a label. For values of 1,000,000 or more the TextMeshPro text is
-        // left as the prefab had it. A level-1 label shows the ceiling of the scaled value, e.g.
-        // 1234 becomes 1.234, shown as "2.0K".
+        // left as the prefab had it. A level-1 label shows the scaled value, e.g. 1234 becomes
+        // 1.234, shown as "1.2K".
         if (tempBallNumMulti == 0)
         {
-            balls_TMPro.text = Mathf.Ceil(ballNum).ToString();
+            balls_TMPro.text = Mathf.Ceil(labelNum).ToString();
         }
         else if (tempBallNumMulti == 1)
         {
-            balls_TMPro.text = Mathf.Ceil(ballNum).ToString("f1") + "K";
+            balls_TMPro.text = labelNum.ToString("f1") + "K";
         }
 
 
@@ -550,7 +551,7 @@ public partial class PlayerController : MonoBehaviour {
         activeBall.GetComponent<SpriteRenderer>().size = new Vector2(activeBall.transform.localScale.x, activeBall.transform.localScale.y);
 
 
-        // Sprite bands compare the value after the K-scaling above against tenths of the maximum.
+        // Sprite bands compare the full value against tenths of the maximum.
         // The bands are 0–10%, 10–20%, 20–30%, 30–40%, 40–60%, 60–80% and above 80%.
         float selectBG = CalculateMaxValue();
         if (ballNum >= 0 && ballNum <= selectBG / 10)

@@ -47,11 +47,12 @@ public partial class PlayerController : MonoBehaviour
         firstBall.GetComponentInChildren<TextMesh>().text = textMesh.ToString();
         firstBall.GetComponent<Text>().text = textMesh.ToString();
         int i = 0;
-        // Counts thousands for the label suffix. For example, 2500 becomes 2 with i = 1, shown as
-        // "2.0K".
-        while (textMesh >= 1000)
+        float label = textMesh;
+        // Counts thousands for the label suffix. For example, 2500 becomes 2.5 with i = 1, shown
+        // as "2.5K".
+        while (label >= 1000)
         {
-            textMesh /= 1000;
+            label /= 1000;
             i++;
         }
         if (i == 0)
@@ -60,7 +61,7 @@ public partial class PlayerController : MonoBehaviour
         }
         else if (i == 1)
         {
-            ballTextMesh.text = textMesh.ToString("f1") + "K";
+            ballTextMesh.text = label.ToString("f1") + "K";
         }
 
         // This child is pushed up and to the left and spins anticlockwise. The second child
@@ -91,9 +92,10 @@ public partial class PlayerController : MonoBehaviour
         leftCloud.GetComponentInChildren<TextMesh>().text = textMesh2.ToString();
         leftCloud.GetComponent<Text>().text = textMesh2.ToString();
         i = 0;
-        while (textMesh2 >= 1000)
+        label = textMesh2;
+        while (label >= 1000)
         {
-            textMesh2 /= 1000;
+            label /= 1000;
             i++;
         }
         if (i == 0)
@@ -102,7 +104,7 @@ public partial class PlayerController : MonoBehaviour
         }
         else if (i == 1)
         {
-            ballTextMesh2.text = textMesh2.ToString("f1") + "K";
+            ballTextMesh2.text = label.ToString("f1") + "K";
         }
 
         leftCloud.GetComponent<Rigidbody2D>().AddForce(new Vector3(100f, 150f, 0f));

@@ -51,6 +51,14 @@ public class PlayTests : GameTest
         Run("wait 2");
         Assert.False(ball.GetComponent<Rigidbody2D>().isKinematic);
         Assert.NotEqual(Vector2.zero, ball.GetComponent<Rigidbody2D>().velocity);
+
+        Progress.SetFireSpeed(4000);
+        LaunchMenu();
+        Run("tap 270 700");
+        GameObject big = Assert.Single(Balls());
+        Assert.InRange(float.Parse(big.GetComponent<Text>().text), 1000, 1334);
+        Assert.Same(Player.sprites[6], big.GetComponent<SpriteRenderer>().sprite);
+        Assert.Matches(@"^1\.[0-3]K$", big.GetComponentInChildren<TMPro.TextMeshPro>().text);
     }
 
     [Fact]
@@ -98,6 +106,16 @@ public class PlayTests : GameTest
         Run("trigger target Fire", "frames 1");
         Assert.True(small == null);
         Assert.Equal(count - 1, Balls().Length);
+
+        Progress.SetFireSpeed(4000);
+        before = Balls();
+        Ball("Ball_l", "1", "2400");
+        Run("trigger target Fire", "frames 1");
+        children = Balls().Except(before).ToArray();
+        Assert.Equal(2, children.Length);
+        Assert.All(children, c => Assert.Same(Player.sprites[6], c.GetComponent<SpriteRenderer>().sprite));
+        Assert.All(children, c => Assert.Equal((int.Parse(c.GetComponent<Text>().text) / 1000f).ToString("f1") + "K",
+            c.GetComponentInChildren<TMPro.TextMeshPro>().text));
     }
 
     [Fact]
