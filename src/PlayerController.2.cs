@@ -141,11 +141,11 @@ public partial class PlayerController : MonoBehaviour
         i = 0;
         foreach (GameObject ball in ballXL)
         {
-            // Only the largest balls are put to sleep as well as stopped; the velocity saved on
-            // the next lines is read after Sleep.
+            // Only the largest balls are put to sleep as well as stopped; their velocity is saved
+            // before Sleep.
+            velBallXL[i] = ball.GetComponent<Rigidbody2D>().velocity;
             ball.GetComponent<Rigidbody2D>().Sleep();
             ball.GetComponent<Rigidbody2D>().gravityScale = 0f;
-            velBallXL[i] = ball.GetComponent<Rigidbody2D>().velocity;
             ball.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             ball.transform.DOPause();
             i++;

@@ -23,11 +23,10 @@ public partial class PlayerController : MonoBehaviour {
         m_text.SetLoops(-1);
 
         Sequence m_fire = DOTween.Sequence();
-        float firePos = fireTutorial.transform.localPosition.x;
-        // X is sampled but Y is tweened from it, and the snap-back moves X. The loop relies on
-        // these axes as written.
+        float firePos = fireTutorial.transform.localPosition.y;
+        // The shot rises 250 above its start and snaps back.
         m_fire.Append(fireTutorial.transform.DOLocalMoveY(firePos + 250, 0.3f).SetEase(Ease.Linear));
-        m_fire.Append(fireTutorial.transform.DOLocalMoveX(firePos, 0.01f).SetEase(Ease.Linear));
+        m_fire.Append(fireTutorial.transform.DOLocalMoveY(firePos, 0.01f).SetEase(Ease.Linear));
         m_fire.SetLoops(-1);
 
     }
@@ -453,6 +452,7 @@ public partial class PlayerController : MonoBehaviour {
 
     public void MovePlayerTo(Vector3 pos)
     {
+        ballMoveSequence.Kill();
         ballMoveSequence = DOTween.Sequence();
 
         Vector3 worldPos_IgnoreShake = Camera.main.ScreenToWorldPoint(pos);

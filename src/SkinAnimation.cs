@@ -339,7 +339,7 @@ public class SkinAnimation : MonoBehaviour
         boat2Sequence = DOTween.Sequence();
         boat2Sequence.Append(boat2.transform.DOMoveX(-boat2Position.x, boatTime));
         boat2Sequence.Append(boat2.transform.DOMoveX(boat2Position.x, boatTime).SetDelay(boatTime));
-        boatSequence.AppendInterval(boatTime);
+        boat2Sequence.AppendInterval(boatTime);
         // A sequence delay applies only before the first loop. This offsets boat2 by boatTime from
         // the first boat without adding a pause to later loops.
         boat2Sequence.SetDelay(boatTime);
@@ -501,8 +501,10 @@ public class SkinAnimation : MonoBehaviour
     {
         cobwebSequence = DOTween.Sequence();
         // After 1 s, the web lowers to 57% of its start height, for example from y=5 to 2.85. This
-        // sequence does not loop, so it plays once per start.
+        // sequence does not loop, so it plays once per start, and it is kept after it completes so
+        // that RestartStageTweens can replay it.
         cobwebSequence.Append(cobweb.transform.DOMoveY(firstPosition.y * .57f, cobwebTime).SetDelay(1));
+        cobwebSequence.SetAutoKill(false);
         spiderSequence = DOTween.Sequence();
         // The spider drops to a third of its start height, for example from y=6 to 2. It holds for
         // spiderTime and then climbs back.

@@ -20,7 +20,7 @@ public class StringTable
         {
             if (line == null)
                 continue;
-            string[] keyPair= line.Split('=');
+            string[] keyPair= line.Split(new char[] { '=' }, 2);
             cKeyValues.Add(keyPair[0], keyPair[1]);
         }
     }

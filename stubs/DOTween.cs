@@ -21,7 +21,7 @@ namespace DG.Tweening
         internal int loops = 1, loopsDone;
         internal Ease ease = Ease.OutQuad;
         internal float amplitude = 1.70158f, period;
-        internal bool playing = true, killed, nested, begun;
+        internal bool playing = true, killed, nested, begun, autoKill = true;
 
         /// <summary>Moves to a time within one loop; false when a target has been destroyed.</summary>
         internal abstract bool Goto(float time);
@@ -73,7 +73,7 @@ namespace DG.Tweening
                 Check(Goto(duration));
                 if (killed) return;
                 loopsDone++;
-                if (loops >= 0 && loopsDone >= loops || duration <= 0) { killed = true; return; }
+                if (loops >= 0 && loopsDone >= loops || duration <= 0) { if (autoKill) killed = true; else playing = false; return; }
                 position -= duration;
                 Rewind();
             }
@@ -217,6 +217,13 @@ namespace DG.Tweening
         public static T SetDelay<T>(this T t, float delay) where T : Tween
         {
             t.delay = delay;
+            return t;
+        }
+
+        /// <summary>false keeps the tween after it completes, so it can be restarted.</summary>
+        public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween
+        {
+            t.autoKill = autoKill;
             return t;
         }
 
