@@ -15,7 +15,6 @@ public partial class PlayerController : MonoBehaviour
         // rendered.
         yield return new WaitForEndOfFrame();
         int current = GameProgress.GetInstance().GetSkin();
-        string originText = originBall;
         // Skins 8, 9 and 12 take their prefabs and sprites from balls2 and sprites2. Every other
         // skin uses balls and sprites. The same test repeats below and must stay in step.
         if (current == 8 || current == 9 || current == 12)
@@ -27,41 +26,41 @@ public partial class PlayerController : MonoBehaviour
             firstBall = Instantiate(balls[tag - 1], pos, transform.rotation);
         }
 
-        int textMesh = 0;
+        int firstValue = 0;
         // A ball worth 1 always splits into two balls worth 1, because the random range below
         // would be empty.
-        if (int.Parse(originText) == 1)
+        if (int.Parse(originBall) == 1)
         {
-            textMesh = 1;
+            firstValue = 1;
         }
         else
         {
             // Random.Range with int arguments leaves out the upper bound. A parent worth 7 gives a
             // child from 3 to 6, and a parent worth 2 always gives 1.
-            textMesh = Random.Range(int.Parse(originText) / 2, int.Parse(originText));
+            firstValue = Random.Range(int.Parse(originBall) / 2, int.Parse(originBall));
         }
-        TextMeshPro ballTextMesh = firstBall.GetComponentInChildren<TextMeshPro>();
+        TextMeshPro firstLabel = firstBall.GetComponentInChildren<TextMeshPro>();
 
         // The plain TextMesh and the UI Text keep the full number. Only the TextMeshPro label
         // below is shortened.
-        firstBall.GetComponentInChildren<TextMesh>().text = textMesh.ToString();
-        firstBall.GetComponent<Text>().text = textMesh.ToString();
+        firstBall.GetComponentInChildren<TextMesh>().text = firstValue.ToString();
+        firstBall.GetComponent<Text>().text = firstValue.ToString();
         int i = 0;
-        float label = textMesh;
+        float scaled = firstValue;
         // Counts thousands for the label suffix. For example, 2500 becomes 2.5 with i = 1, shown
         // as "2.5K".
-        while (label >= 1000)
+        while (scaled >= 1000)
         {
-            label /= 1000;
+            scaled /= 1000;
             i++;
         }
         if (i == 0)
         {
-            ballTextMesh.text = textMesh.ToString();
+            firstLabel.text = firstValue.ToString();
         }
         else if (i == 1)
         {
-            ballTextMesh.text = label.ToString("f1") + "K";
+            firstLabel.text = scaled.ToString("f1") + "K";
         }
 
         // This child is pushed up and to the left and spins anticlockwise. The second child
@@ -72,55 +71,55 @@ public partial class PlayerController : MonoBehaviour
 
         if (current == 8 || current == 9 || current == 12)
         {
-            leftCloud = Instantiate(balls2[tag - 1], pos, transform.rotation);
+            secondBall = Instantiate(balls2[tag - 1], pos, transform.rotation);
         }
         else
         {
-            leftCloud = Instantiate(balls[tag - 1], pos, transform.rotation);
+            secondBall = Instantiate(balls[tag - 1], pos, transform.rotation);
         }
-        int textMesh2 = 0;
-        if (int.Parse(originText) == 1)
+        int secondValue = 0;
+        if (int.Parse(originBall) == 1)
         {
-            textMesh2 = 1;
+            secondValue = 1;
         }
         else
         {
             // This is drawn separately, so the two children usually carry different values.
-            textMesh2 = Random.Range(int.Parse(originText) / 2, int.Parse(originText));
+            secondValue = Random.Range(int.Parse(originBall) / 2, int.Parse(originBall));
         }
-        TextMeshPro ballTextMesh2 = leftCloud.GetComponentInChildren<TextMeshPro>();
-        leftCloud.GetComponentInChildren<TextMesh>().text = textMesh2.ToString();
-        leftCloud.GetComponent<Text>().text = textMesh2.ToString();
+        TextMeshPro secondLabel = secondBall.GetComponentInChildren<TextMeshPro>();
+        secondBall.GetComponentInChildren<TextMesh>().text = secondValue.ToString();
+        secondBall.GetComponent<Text>().text = secondValue.ToString();
         i = 0;
-        label = textMesh2;
-        while (label >= 1000)
+        scaled = secondValue;
+        while (scaled >= 1000)
         {
-            label /= 1000;
+            scaled /= 1000;
             i++;
         }
         if (i == 0)
         {
-            ballTextMesh2.text = textMesh2.ToString();
+            secondLabel.text = secondValue.ToString();
         }
         else if (i == 1)
         {
-            ballTextMesh2.text = label.ToString("f1") + "K";
+            secondLabel.text = scaled.ToString("f1") + "K";
         }
 
-        leftCloud.GetComponent<Rigidbody2D>().AddForce(new Vector3(100f, 150f, 0f));
-        leftCloud.transform.DORotate(new Vector3(0f, 0f, -360f), 4f, RotateMode.FastBeyond360).SetLoops(-1).SetEase(Ease.Linear);
+        secondBall.GetComponent<Rigidbody2D>().AddForce(new Vector3(100f, 150f, 0f));
+        secondBall.transform.DORotate(new Vector3(0f, 0f, -360f), 4f, RotateMode.FastBeyond360).SetLoops(-1).SetEase(Ease.Linear);
 
 
         // Sizes each sprite to its transform scale, so sprites drawn in tiled or sliced mode match
         // the scale.
         firstBall.GetComponent<SpriteRenderer>().size = new Vector2(firstBall.transform.localScale.x, firstBall.transform.localScale.y);
-        leftCloud.GetComponent<SpriteRenderer>().size = new Vector2(leftCloud.transform.localScale.x, leftCloud.transform.localScale.y);
+        secondBall.GetComponent<SpriteRenderer>().size = new Vector2(secondBall.transform.localScale.x, secondBall.transform.localScale.y);
         // Every split takes two values from the shared counter. Newer balls therefore sort beneath
-        // older ones. leftCloud gets the first, higher order and firstBall the one below it. The
+        // older ones. secondBall gets the first, higher order and firstBall the one below it. The
         // stored counter ends two lower.
         int order = GameConfig.GetInstance().ballSortingOrder - 1;
-        leftCloud.GetComponent<SpriteRenderer>().sortingOrder = order;
-        leftCloud.GetComponentInChildren<TextMeshPro>().sortingOrder = order;
+        secondBall.GetComponent<SpriteRenderer>().sortingOrder = order;
+        secondBall.GetComponentInChildren<TextMeshPro>().sortingOrder = order;
         GameConfig.GetInstance().ballSortingOrder = order;
 
         order = GameConfig.GetInstance().ballSortingOrder - 1;
@@ -132,95 +131,95 @@ public partial class PlayerController : MonoBehaviour
         // sprite. Bands are tenths of CalculateMaxValue. With a max of 100, the bands are 1–10,
         // 10–20, 20–30, 30–40, 40–60, 60–80 and above 80, giving indices 0 to 6. A value of 0 or
         // below matches no band and keeps the prefab sprite.
-        if (textMesh > 0 && textMesh <= CalculateMaxValue() / 10f)
+        if (firstValue > 0 && firstValue <= CalculateMaxValue() / 10f)
         {
             if (current == 8 || current == 9 || current == 12)
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites2[0];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites2[0];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites2[0];
             }
             else
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites[0];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites[0];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites[0];
             }
         }
-        else if (textMesh > CalculateMaxValue() / 10f && textMesh <= (CalculateMaxValue() / 10f) * 2f)
+        else if (firstValue > CalculateMaxValue() / 10f && firstValue <= (CalculateMaxValue() / 10f) * 2f)
         {
             if (current == 8 || current == 9 || current == 12)
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites2[1];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites2[1];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites2[1];
             }
             else
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites[1];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites[1];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites[1];
             }
         }
-        else if (textMesh > (CalculateMaxValue() / 10f) * 2f && textMesh <= (CalculateMaxValue() / 10f) * 3f)
+        else if (firstValue > (CalculateMaxValue() / 10f) * 2f && firstValue <= (CalculateMaxValue() / 10f) * 3f)
         {
             if (current == 8 || current == 9 || current == 12)
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites2[2];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites2[2];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites2[2];
             }
             else
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites[2];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites[2];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites[2];
             }
         }
-        else if (textMesh > (CalculateMaxValue() / 10f) * 3f && textMesh <= (CalculateMaxValue() / 10f) * 4f)
+        else if (firstValue > (CalculateMaxValue() / 10f) * 3f && firstValue <= (CalculateMaxValue() / 10f) * 4f)
         {
             if (current == 8 || current == 9 || current == 12)
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites2[3];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites2[3];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites2[3];
             }
             else
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites[3];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites[3];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites[3];
             }
         }
-        else if (textMesh > (CalculateMaxValue() / 10f) * 4f && textMesh <= (CalculateMaxValue() / 10f) * 6f)
+        else if (firstValue > (CalculateMaxValue() / 10f) * 4f && firstValue <= (CalculateMaxValue() / 10f) * 6f)
         {
             if (current == 8 || current == 9 || current == 12)
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites2[4];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites2[4];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites2[4];
             }
             else
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites[4];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites[4];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites[4];
             }
         }
-        else if (textMesh > (CalculateMaxValue() / 10f) * 6f && textMesh <= (CalculateMaxValue() / 10f) * 8f)
+        else if (firstValue > (CalculateMaxValue() / 10f) * 6f && firstValue <= (CalculateMaxValue() / 10f) * 8f)
         {
             if (current == 8 || current == 9 || current == 12)
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites2[5];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites2[5];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites2[5];
             }
             else
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites[5];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites[5];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites[5];
             }
         }
-        else if (textMesh > (CalculateMaxValue() / 10f) * 8f)
+        else if (firstValue > (CalculateMaxValue() / 10f) * 8f)
         {
             if (current == 8 || current == 9 || current == 12)
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites2[6];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites2[6];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites2[6];
             }
             else
             {
                 firstBall.GetComponent<SpriteRenderer>().sprite = sprites[6];
-                leftCloud.GetComponent<SpriteRenderer>().sprite = sprites[6];
+                secondBall.GetComponent<SpriteRenderer>().sprite = sprites[6];
             }
         }
     }
@@ -236,16 +235,16 @@ public partial class PlayerController : MonoBehaviour
     public void SpawnCoins(Vector3 vecPos)
     {
         // Random.Range with int arguments gives a whole number from 0 to 99.
-        float rdGem = Random.Range(0, 100);
+        float roll = Random.Range(0, 100);
 
         // The coin rate adds a tenth of itself to the drop chance, capped at 50 points. A rate of
         // 200 gives 60 + 20, so a coin drops when the roll is below 80, an 80% chance. Once the
         // bonus reaches 40 or more, the chance is 100%.
-        float cmoItems = GameProgress.GetInstance().GetCoinsRate() / 10f;
-        if (cmoItems >= 50f) { cmoItems = 50f; }
-        if (rdGem >= 0 && rdGem < 60f + cmoItems)
+        float rateBonus = GameProgress.GetInstance().GetCoinsRate() / 10f;
+        if (rateBonus >= 50f) { rateBonus = 50f; }
+        if (roll >= 0 && roll < 60f + rateBonus)
         {
-            glowObject = Instantiate(coinsObjs[0], vecPos, transform.rotation);
+            spawnedCoin = Instantiate(coinsObjs[0], vecPos, transform.rotation);
             // Each pass gives the same spawned coin another sideways push and starts another
             // shake. coinsToSpawn reaches 0 here, so a later call only pushes again if something
             // resets it.
@@ -256,15 +255,15 @@ public partial class PlayerController : MonoBehaviour
                 int directionX = Random.Range(0, 2);
                 if (directionX == 0)
                 {
-                    glowObject.GetComponent<Rigidbody2D>().AddForce(
+                    spawnedCoin.GetComponent<Rigidbody2D>().AddForce(
                         new Vector3(Random.Range(-60, -40), Random.Range(40, 50)));
                 }
                 else
                 {
-                    glowObject.GetComponent<Rigidbody2D>().AddForce(
+                    spawnedCoin.GetComponent<Rigidbody2D>().AddForce(
                         new Vector3(Random.Range(40, 60), Random.Range(40, 50)));
                 }
-                StartCoroutine(coinShake(glowObject));
+                StartCoroutine(coinShake(spawnedCoin));
                 coinsToSpawn--;
             }
         }
@@ -276,9 +275,9 @@ public partial class PlayerController : MonoBehaviour
     /// </summary>
     public float CalculateBallCount()
     {
-        float aheadValue = GameProgress.GetInstance().GetFirePower();
-        float backValue = GameProgress.GetInstance().GetFireSpeed();
-        return Mathf.Ceil((currentScore / 50f) + (aheadValue / 4f) + (backValue / 3f));
+        float powerLevel = GameProgress.GetInstance().GetFirePower();
+        float speedLevel = GameProgress.GetInstance().GetFireSpeed();
+        return Mathf.Ceil((currentScore / 50f) + (powerLevel / 4f) + (speedLevel / 3f));
     }
 
     /// <summary>
@@ -287,10 +286,10 @@ public partial class PlayerController : MonoBehaviour
     /// </summary>
     public float CalculateMaxValue()
     {
-        float aheadValue = GameProgress.GetInstance().GetFirePower();
-        float backValue = GameProgress.GetInstance().GetFireSpeed();
-        float initialValue = (currentScore / 10f) + (aheadValue / 3f) + (backValue / 4f);
-        return Mathf.Ceil(initialValue);
+        float powerLevel = GameProgress.GetInstance().GetFirePower();
+        float speedLevel = GameProgress.GetInstance().GetFireSpeed();
+        float maxValue = (currentScore / 10f) + (powerLevel / 3f) + (speedLevel / 4f);
+        return Mathf.Ceil(maxValue);
     }
 
     /// <summary>
@@ -387,11 +386,11 @@ public partial class PlayerController : MonoBehaviour
     /// </summary>
     public void SpawnFireEffects()
     {
-        float aheadValue = GameProgress.GetInstance().GetFirePower();
-        float backValue = GameProgress.GetInstance().GetFireSpeed();
+        float powerLevel = GameProgress.GetInstance().GetFirePower();
+        float speedLevel = GameProgress.GetInstance().GetFireSpeed();
         // A higher fire speed shortens the spread tweens, but never below a base of 7. With base 7
         // the duration is 7 * 0.0008 = 0.0056 s, so the spread is almost instant.
-        float rdAmount = fireSpeed - (backValue / 10f);
+        float rdAmount = fireSpeed - (speedLevel / 10f);
         if (rdAmount <= 7f) { rdAmount = 7f; }
 
         // The gap between the top of the cannon and the bottom of each projectile.
@@ -399,7 +398,7 @@ public partial class PlayerController : MonoBehaviour
         // The player skin is used as an index into fires and must stay inside that array.
         int proIndex = GameProgress.GetInstance().GetPlayerSkin();
         {
-            if (aheadValue >= 0 && aheadValue < 100)
+            if (powerLevel >= 0 && powerLevel < 100)
             {
                 // Projectiles spawn stacked at the centre. The X tweens then fan them out while
                 // they travel up at 10 units per second. z + 0.1 places them just behind the
@@ -412,7 +411,7 @@ public partial class PlayerController : MonoBehaviour
                 fire.transform.DOScaleX(0.4f, rdAmount * 0.0005f);
                 fire.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
             }
-            else if (aheadValue >= 100 && aheadValue < 200)
+            else if (powerLevel >= 100 && powerLevel < 200)
             {
                 GameObject fire, fire2;
                 fire = Instantiate(fires[proIndex],
@@ -432,7 +431,7 @@ public partial class PlayerController : MonoBehaviour
                 fire.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
                 fire2.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
             }
-            else if (aheadValue >= 200 && aheadValue < 300)
+            else if (powerLevel >= 200 && powerLevel < 300)
             {
                 GameObject fire, fire2, fire3;
                 fire = Instantiate(fires[proIndex],
@@ -459,7 +458,7 @@ public partial class PlayerController : MonoBehaviour
                 fire2.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
                 fire3.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
             }
-            else if (aheadValue >= 300 && aheadValue < 400)
+            else if (powerLevel >= 300 && powerLevel < 400)
             {
                 GameObject fire, fire2, fire3, fire4;
                 fire = Instantiate(fires[proIndex],

@@ -73,9 +73,9 @@ public partial class PlayerController : MonoBehaviour
     private int offlineReward;
     private float bonusTimer;
     Sequence ballMoveSequence;
-    private GameObject leftCloud;
+    private GameObject secondBall;
     private GameObject firstBall;
-    private GameObject glowObject;
+    private GameObject spawnedCoin;
 
     public GameObject[] coinsObjs;
     public GameObject[] fires;
