@@ -96,7 +96,7 @@ public partial class PlayerController : MonoBehaviour
     }
 
     // The launcher body's recoil: down and back to where InitializeScreen found it.
-    public void StarPlayLogic()
+    public void PlayRecoil()
     {
         Sequence recoil = DOTween.Sequence();
         recoil.Append(playerBody.transform.DOMoveY(bodyStartY - 0.05f, 0.04f));
@@ -113,7 +113,7 @@ public partial class PlayerController : MonoBehaviour
         Camera.main.transform.DOShakePosition(duration, strength);
     }
 
-    public void playShockParticle(float duration, float strength)
+    public void ShakeAndVibrate(float duration, float strength)
     {
         ShakeCamera(duration, strength);
         if (GameProgress.GetInstance().IsVibrateOn())
@@ -123,20 +123,20 @@ public partial class PlayerController : MonoBehaviour
     }
 
     // A game starts: the menu's top and bottom bars leave the screen.
-    void setPoint()
+    void HideMenuBars()
     {
         menuTopPannel.SetActive(false);
         menuBottonPannel.SetActive(false);
     }
 
     // The tutorial's own part of the menu shows for its steps.
-    void tutOppsStart1()
+    void ShowMenuTutorial()
     {
         menuTutorialPannel.SetActive(true);
     }
 
-    // The upgrade buttons that setPoint hid come back for the tutorial's upgrade step.
-    void tutoppsEnd()
+    // The upgrade buttons that HideMenuBars hid come back for the tutorial's upgrade step.
+    void ShowUpgradeButtons()
     {
         menuBottonPannel.SetActive(true);
     }
@@ -168,7 +168,7 @@ public partial class PlayerController : MonoBehaviour
     }
 
     // A picked-up coin: its value shows where it was and floats up, and the coin goes.
-    void gameoverPointParticle(GameObject coin, int value)
+    void ShowCoinValue(GameObject coin, int value)
     {
         coinValue.SetActive(true);
         coinValue.transform.position = coin.transform.position;

@@ -57,8 +57,8 @@ public partial class PlayerController : MonoBehaviour
                 // ceil(0.9..1.0) = 1, rate 150 gives ceil(2.4) = 3. Renaming the coin to "added"
                 // first stops a second trigger contact from counting it again.
                 int value = (int)Mathf.Ceil((GameProgress.GetInstance().GetCoinsRate() * 0.01f) + 0.9f);
-                cloudIndex += value;
-                gameoverPointParticle(coll.gameObject, value);
+                coinsCollected += value;
+                ShowCoinValue(coll.gameObject, value);
                 AddCoins(value);
             }
         }
@@ -67,14 +67,14 @@ public partial class PlayerController : MonoBehaviour
             if (status == PlayerState.Dying || status == PlayerState.GameOverShown)
             {
                 // Coins still count while dying or on the game-over screen, so the bonus total in
-                // cloudIndex keeps growing after the hit.
+                // coinsCollected keeps growing after the hit.
                 if (coll.gameObject.tag == "Coin_y" && coll.gameObject.name != "added")
                 {
                     coll.gameObject.name = "added";
                     AudioManager.Instance.playCoinSound();
                     int value = (int)Mathf.Ceil((GameProgress.GetInstance().GetCoinsRate() * 0.01f) + 0.9f);
-                    cloudIndex += value;
-                    gameoverPointParticle(coll.gameObject, value);
+                    coinsCollected += value;
+                    ShowCoinValue(coll.gameObject, value);
                     AddCoins(value);
                 }
 
@@ -90,13 +90,13 @@ public partial class PlayerController : MonoBehaviour
         status = PlayerState.Dying;
         GameConfig.GetInstance().playCount++;
 
-        GameObject[] coinsObjs = GameObject.FindGameObjectsWithTag("Coin_y");
-        foreach (GameObject k in coinsObjs)
+        GameObject[] coins = GameObject.FindGameObjectsWithTag("Coin_y");
+        foreach (GameObject coin in coins)
         {
-            k.transform.DORestart();
+            coin.transform.DORestart();
         }
 
-        playShockParticle(1f, 0.08f);
+        ShakeAndVibrate(1f, 0.08f);
         GameObject[] ballS = GameObject.FindGameObjectsWithTag("Ball_s");
         Vector2[] velBallS = new Vector2[ballS.Length];
         int i = 0;
@@ -400,27 +400,27 @@ public partial class PlayerController : MonoBehaviour
                 StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
                 StartCoroutine(shiningNewRecord(GameOverBestScore, scale));
             }
-            string dome = GameProgress.GetInstance().GetDailyRecordDay();
-            string daoi = GameProgress.GetInstance().GetDailyRecord();
-            string ahihi = DateTime.Now.ToLongDateString();
+            string recordDay = GameProgress.GetInstance().GetDailyRecordDay();
+            string dailyRecord = GameProgress.GetInstance().GetDailyRecord();
+            string today = DateTime.Now.ToLongDateString();
             if (currentScore != 0)
             {
                 // The stored values "null" and "0" mean no daily record yet, and any non-zero
                 // score becomes one.
-                if (dome != "null" && daoi != "0")
+                if (recordDay != "null" && dailyRecord != "0")
                 {
                     // Days are compared as long date strings in local time, so a change of day or
                     // culture format starts a new daily record.
-                    if (ahihi == dome)
+                    if (today == recordDay)
                     {
                         // A score equal to today's record does not replace it.
-                        if (currentScore > float.Parse(daoi))
+                        if (currentScore > float.Parse(dailyRecord))
                         {
                             GameOverBestScore.text = StringTable.GetInstance.GetText("DailyRecord") + " !";
                             StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
                             StartCoroutine(shiningNewRecord(GameOverBestScore, scale));
                             GameProgress.GetInstance().SetDailyRecord(currentScore.ToString());
-                            GameProgress.GetInstance().SetDailyRecordDay(ahihi);
+                            GameProgress.GetInstance().SetDailyRecordDay(today);
                         }
                     }
                     else
@@ -429,7 +429,7 @@ public partial class PlayerController : MonoBehaviour
                         StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
                         StartCoroutine(shiningNewRecord(GameOverBestScore, scale));
                         GameProgress.GetInstance().SetDailyRecord(currentScore.ToString());
-                        GameProgress.GetInstance().SetDailyRecordDay(ahihi);
+                        GameProgress.GetInstance().SetDailyRecordDay(today);
                     }
                 }
                 else
@@ -438,7 +438,7 @@ public partial class PlayerController : MonoBehaviour
                     StartCoroutine(playNewRecordParticle(Camera.main.ScreenToWorldPoint(GameOverScore.transform.position)));
                     StartCoroutine(shiningNewRecord(GameOverBestScore, scale));
                     GameProgress.GetInstance().SetDailyRecord(currentScore.ToString());
-                    GameProgress.GetInstance().SetDailyRecordDay(ahihi);
+                    GameProgress.GetInstance().SetDailyRecordDay(today);
                 }
             }
         }
@@ -487,7 +487,7 @@ public partial class PlayerController : MonoBehaviour
     public void ClaimDoubleCoins()
     {
         // Grants twice the coins collected in this game, counting those picked up after the hit.
-        AddCoins(cloudIndex * 2);
+        AddCoins(coinsCollected * 2);
         bonusPanel.gameObject.SetActive(false);
 
         StartCoroutine(playOfflineParticle());
@@ -511,7 +511,7 @@ public partial class PlayerController : MonoBehaviour
     }
     public void StartNewGame()
     {
-        setPoint();
+        HideMenuBars();
         RefreshScoreText();
         RefreshCoinText();
         StartCoroutine(GenerateBallsStrategy());
@@ -519,8 +519,8 @@ public partial class PlayerController : MonoBehaviour
         playTime = 0;
         // Stops the menu and tutorial sequences held in these fields when play starts.
         bodySequence.Kill();
-        fingerMoveSequence.Kill();
-        coinSequence.Kill();
+        leftWheelSequence.Kill();
+        rightWheelSequence.Kill();
     }
     /// <summary>
     /// The tutorial step picks the stage; steps 3 and above finish the tutorial and start play.
@@ -529,11 +529,11 @@ public partial class PlayerController : MonoBehaviour
     {
         if (tutorialStep == 0)
         {
-            tutOppsStart1();
+            ShowMenuTutorial();
             // Step 0 starts a game behind the tutorial panel.
             StartNewGame();
             StartWheelTweens();
-            tutoppsEnd();
+            ShowUpgradeButtons();
             RefreshUpgradeTexts();
             RefreshUi();
             RefreshCoinText();

@@ -48,7 +48,7 @@ public partial class PlayerController : MonoBehaviour {
 
     public void RefreshGameState()
     {
-        StarPlayLogic();
+        PlayRecoil();
         StartFingerTween();
         StartWheelTweens();
         RefreshSettings();
@@ -80,14 +80,14 @@ public partial class PlayerController : MonoBehaviour {
 
     public void CheckDailyReset()
     {
-        System.DateTime dateTemp = System.DateTime.Today;
+        System.DateTime today = System.DateTime.Today;
 
         int day = GameProgress.GetInstance().GetLastCheckin();
         // Compares day-of-year only: any day other than the stored one counts.
-        if (dateTemp.DayOfYear != day)
+        if (today.DayOfYear != day)
         {
             GameProgress.GetInstance().AddCheckedNum(1);
-            GameProgress.GetInstance().SetLastCheckin(dateTemp.DayOfYear);
+            GameProgress.GetInstance().SetLastCheckin(today.DayOfYear);
             CheckAchievements();
         }
     }
@@ -151,8 +151,7 @@ public partial class PlayerController : MonoBehaviour {
             }
             else
             {
-                string temp23 = GameProgress.GetInstance().GetUnixTimeNow();
-                GameProgress.GetInstance().SetTimeStamp(temp23);
+                GameProgress.GetInstance().SetTimeStamp(GameProgress.GetInstance().GetUnixTimeNow());
             }
         }
         
@@ -161,8 +160,7 @@ public partial class PlayerController : MonoBehaviour {
     public void collectButtonClick()
     {
         AddCoins(offlineReward);
-        string temp2 = GameProgress.GetInstance().GetUnixTimeNow();
-        GameProgress.GetInstance().SetTimeStamp(temp2);
+        GameProgress.GetInstance().SetTimeStamp(GameProgress.GetInstance().GetUnixTimeNow());
 
         ApplyStatePanels();
 
@@ -182,8 +180,7 @@ public partial class PlayerController : MonoBehaviour {
     public void CollectOfflineDouble()
     {
         AddCoins(offlineReward * 2);
-        string temp2 = GameProgress.GetInstance().GetUnixTimeNow();
-        GameProgress.GetInstance().SetTimeStamp(temp2);
+        GameProgress.GetInstance().SetTimeStamp(GameProgress.GetInstance().GetUnixTimeNow());
 
         ApplyStatePanels();
         StartCoroutine(playOfflineParticle());
@@ -224,9 +221,9 @@ public partial class PlayerController : MonoBehaviour {
 
     public void AddCoins(float num)
     {
-        float temp = GameProgress.GetInstance().GetCurrentCoins();
-        temp += num;
-        GameProgress.GetInstance().SetCurrentCoins(temp);
+        float coins = GameProgress.GetInstance().GetCurrentCoins();
+        coins += num;
+        GameProgress.GetInstance().SetCurrentCoins(coins);
         RefreshCoinText();
     }
 
@@ -344,23 +341,23 @@ public partial class PlayerController : MonoBehaviour {
                 // Each fire-speed upgrade level shortens the interval by 1.5. It is clamped to at
                 // least 7, and the timer compares against value / 120 seconds, so the fastest rate
                 // is one shot per about 0.058 s.
-                float fireSpeedTemp = fireSpeed - GameProgress.GetInstance().GetFireSpeed() * 1.5f;
-                if (fireSpeedTemp <= 7f)
+                float interval = fireSpeed - GameProgress.GetInstance().GetFireSpeed() * 1.5f;
+                if (interval <= 7f)
                 {
-                    fireSpeedTemp = 7f;
+                    interval = 7f;
                 }
 
                 // The timer only advances while the button is held. Releasing keeps the partial
                 // time toward the next shot.
-                if (bonusTimer >= fireSpeedTemp / 120f)
+                if (fireTimer >= interval / 120f)
                 {
-                    bonusTimer = 0;
-                    StarPlayLogic();
+                    fireTimer = 0;
+                    PlayRecoil();
                     AudioManager.Instance.TapToDestoryBlock();
                     SpawnFireEffects();
                 }
 
-                bonusTimer += Time.deltaTime;
+                fireTimer += Time.deltaTime;
             }
 
             #endregion
@@ -452,8 +449,8 @@ public partial class PlayerController : MonoBehaviour {
 
     public void MovePlayerTo(Vector3 pos)
     {
-        ballMoveSequence.Kill();
-        ballMoveSequence = DOTween.Sequence();
+        moveSequence.Kill();
+        moveSequence = DOTween.Sequence();
 
         Vector3 worldPos_IgnoreShake = Camera.main.ScreenToWorldPoint(pos);
 
@@ -463,7 +460,7 @@ public partial class PlayerController : MonoBehaviour {
         {
             if (worldPos_IgnoreShake.x > -screenHalfWidth + transform.localScale.x / 2)
             {
-                ballMoveSequence
+                moveSequence
                 .Append(transform.DOMove(new Vector3(worldPos_IgnoreShake.x, transform.position.y, transform.position.z), playerMoveDuration).SetEase(Ease.Linear));
             }
         }
@@ -477,7 +474,7 @@ public partial class PlayerController : MonoBehaviour {
         launchSide = Random.Range(0, 2);
         int ball_Index = Random.Range(0, 4);
 
-        int bgImage = GameProgress.GetInstance().GetSkin();
+        int skin = GameProgress.GetInstance().GetSkin();
         float ballNum = Random.Range(CalculateBallCount(), CalculateMaxValue());
 
 
@@ -493,7 +490,7 @@ public partial class PlayerController : MonoBehaviour {
             
             // Skins 8, 9 and 12 use the alternate prefab and sprite sets (balls2, sprites2). Every
             // branch below must keep these three ids in step.
-            if (bgImage == 8 || bgImage == 9 || bgImage == 12)
+            if (skin == 8 || skin == 9 || skin == 12)
             {
                 activeBall = Instantiate(balls2[ball_Index], new Vector3(screenHalfWidth + balls2[ball_Index].transform.localScale.x / 2, 3f, 0), transform.rotation);
             }
@@ -504,7 +501,7 @@ public partial class PlayerController : MonoBehaviour {
 
         } else if (launchSide == 1) {
 
-            if (bgImage == 8 || bgImage == 9 || bgImage == 12)
+            if (skin == 8 || skin == 9 || skin == 12)
             {
                 activeBall = Instantiate(balls2[ball_Index], new Vector3(-screenHalfWidth - balls2[ball_Index].transform.localScale.x / 2, 3f, 0), transform.rotation);
             }
@@ -553,10 +550,10 @@ public partial class PlayerController : MonoBehaviour {
 
         // Sprite bands compare the full value against tenths of the maximum.
         // The bands are 0–10%, 10–20%, 20–30%, 30–40%, 40–60%, 60–80% and above 80%.
-        float selectBG = CalculateMaxValue();
-        if (ballNum >= 0 && ballNum <= selectBG / 10)
+        float maxValue = CalculateMaxValue();
+        if (ballNum >= 0 && ballNum <= maxValue / 10)
         {
-            if (bgImage == 8 || bgImage == 9 || bgImage == 12)
+            if (skin == 8 || skin == 9 || skin == 12)
             {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites2[0];
             }
@@ -564,9 +561,9 @@ public partial class PlayerController : MonoBehaviour {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites[0];
             }
         }
-        else if (ballNum > selectBG / 10 && ballNum <= selectBG / 10 * 2)
+        else if (ballNum > maxValue / 10 && ballNum <= maxValue / 10 * 2)
         {
-            if (bgImage == 8 || bgImage == 9 || bgImage == 12)
+            if (skin == 8 || skin == 9 || skin == 12)
             {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites2[1];
             }
@@ -575,9 +572,9 @@ public partial class PlayerController : MonoBehaviour {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites[1];
             }
         }
-        else if (ballNum > selectBG / 10 * 2 && ballNum <= selectBG / 10 * 3)
+        else if (ballNum > maxValue / 10 * 2 && ballNum <= maxValue / 10 * 3)
         {
-            if (bgImage == 8 || bgImage == 9 || bgImage == 12)
+            if (skin == 8 || skin == 9 || skin == 12)
             {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites2[2];
             }
@@ -586,9 +583,9 @@ public partial class PlayerController : MonoBehaviour {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites[2];
             }
         }
-        else if (ballNum > selectBG / 10 * 3 && ballNum <= selectBG / 10 * 4)
+        else if (ballNum > maxValue / 10 * 3 && ballNum <= maxValue / 10 * 4)
         {
-            if (bgImage == 8 || bgImage == 9 || bgImage == 12)
+            if (skin == 8 || skin == 9 || skin == 12)
             {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites2[3];
             }
@@ -597,9 +594,9 @@ public partial class PlayerController : MonoBehaviour {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites[3];
             }
         }
-        else if (ballNum > selectBG / 10 * 4 && ballNum <= selectBG / 10 * 6)
+        else if (ballNum > maxValue / 10 * 4 && ballNum <= maxValue / 10 * 6)
         {
-            if (bgImage == 8 || bgImage == 9 || bgImage == 12)
+            if (skin == 8 || skin == 9 || skin == 12)
             {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites2[4];
             }
@@ -608,9 +605,9 @@ public partial class PlayerController : MonoBehaviour {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites[4];
             }
         }
-        else if (ballNum > selectBG / 10 * 6 && ballNum <= selectBG / 10 * 8)
+        else if (ballNum > maxValue / 10 * 6 && ballNum <= maxValue / 10 * 8)
         {
-            if (bgImage == 8 || bgImage == 9 || bgImage == 12)
+            if (skin == 8 || skin == 9 || skin == 12)
             {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites2[5];
             }
@@ -619,9 +616,9 @@ public partial class PlayerController : MonoBehaviour {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites[5];
             }
         }
-        else if (ballNum > selectBG / 10 * 8)
+        else if (ballNum > maxValue / 10 * 8)
         {
-            if (bgImage == 8 || bgImage == 9 || bgImage == 12)
+            if (skin == 8 || skin == 9 || skin == 12)
             {
                 activeBall.GetComponent<SpriteRenderer>().sprite = sprites2[6];
             }

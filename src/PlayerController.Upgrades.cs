@@ -272,22 +272,22 @@ public partial class PlayerController : MonoBehaviour {
 
 	public void UpdateBlink() {
 		if (isBlinking) {
-			// bestRank counts the 0.2 s blink steps here. Step n fires once blinkTimer reaches 0.2
+			// blinkStep counts the 0.2 s blink steps here. Step n fires once blinkTimer reaches 0.2
 			// * n, so there are 15 steps within the 3 s window.
-			if ((blinkTimer >= 0.2 * (float)bestRank) && (blinkTimer < 3)) {
+			if ((blinkTimer >= 0.2 * (float)blinkStep) && (blinkTimer < 3)) {
 				// Even steps hide the body and both wheels, and odd steps show them, so the player
 				// starts the blink invisible.
-				if (bestRank % 2 == 0) {
+				if (blinkStep % 2 == 0) {
 					playerBody.GetComponent<SpriteRenderer>().color = Color.clear;
 					leftWheel.GetComponent<SpriteRenderer>().color = Color.clear;
 					rightWheel.GetComponent<SpriteRenderer>().color = Color.clear;
-				} else if (bestRank % 2 != 0) {
+				} else if (blinkStep % 2 != 0) {
 					playerBody.GetComponent<SpriteRenderer>().color = Color.white;
 					leftWheel.GetComponent<SpriteRenderer>().color = Color.white;
 					rightWheel.GetComponent<SpriteRenderer>().color = Color.white;
 				}
 
-				++bestRank;
+				++blinkStep;
 			}
 
 			blinkTimer += Time.deltaTime;
@@ -300,7 +300,7 @@ public partial class PlayerController : MonoBehaviour {
 				isBlinking = false;
 				status = PlayerController.PlayerState.Playing;
 				blinkTimer = 0;
-				bestRank = 0;
+				blinkStep = 0;
 			}
 		}
 	}
@@ -364,19 +364,19 @@ public partial class PlayerController : MonoBehaviour {
 		// bodySequence guards all three sequences, so they are built only once and together.
 		if (bodySequence == null) {
 			bodySequence = DOTween.Sequence();
-			fingerMoveSequence = DOTween.Sequence();
-			coinSequence = DOTween.Sequence();
+			leftWheelSequence = DOTween.Sequence();
+			rightWheelSequence = DOTween.Sequence();
 			float startX = transform.localPosition.x;
 			bodySequence.Append(transform.DOLocalMoveX(startX - 0.5f, 1.5f)).SetEase(Ease.Linear);
 			bodySequence.Append(transform.DOLocalMoveX(startX, 1.5f)).SetEase(Ease.Linear);
 			// Each wheel turns +120 degrees and then -120 degrees, so it returns to its starting
 			// angle every 3 s loop.
-			fingerMoveSequence.Append(leftWheel.transform.DORotate(new Vector3(0, 0, 120), 1.5f, RotateMode.LocalAxisAdd));
-			fingerMoveSequence.Append(leftWheel.transform.DORotate(new Vector3(0, 0, -120), 1.5f, RotateMode.LocalAxisAdd));
-			coinSequence.Append(rightWheel.transform.DORotate(new Vector3(0, 0, 120), 1.5f, RotateMode.LocalAxisAdd));
-			coinSequence.Append(rightWheel.transform.DORotate(new Vector3(0, 0, -120), 1.5f, RotateMode.LocalAxisAdd));
-			fingerMoveSequence.SetLoops(-1);
-			coinSequence.SetLoops(-1);
+			leftWheelSequence.Append(leftWheel.transform.DORotate(new Vector3(0, 0, 120), 1.5f, RotateMode.LocalAxisAdd));
+			leftWheelSequence.Append(leftWheel.transform.DORotate(new Vector3(0, 0, -120), 1.5f, RotateMode.LocalAxisAdd));
+			rightWheelSequence.Append(rightWheel.transform.DORotate(new Vector3(0, 0, 120), 1.5f, RotateMode.LocalAxisAdd));
+			rightWheelSequence.Append(rightWheel.transform.DORotate(new Vector3(0, 0, -120), 1.5f, RotateMode.LocalAxisAdd));
+			leftWheelSequence.SetLoops(-1);
+			rightWheelSequence.SetLoops(-1);
 			bodySequence.SetLoops(-1);
 		}
 	}

@@ -31,7 +31,7 @@ public partial class PlayerController : MonoBehaviour
     public Sprite[] sprites2;
     public GameObject quad;
     private float bodyStartY;
-    private int cloudIndex;
+    private int coinsCollected;
     private int coinsToSpawn;
     private float playTime;
     AndroidJavaClass unityPlayerClass;
@@ -71,8 +71,8 @@ public partial class PlayerController : MonoBehaviour
     public GameObject offlinePannel;
     public Button offlineDoubleButton;
     private int offlineReward;
-    private float bonusTimer;
-    Sequence ballMoveSequence;
+    private float fireTimer;
+    Sequence moveSequence;
     private GameObject secondBall;
     private GameObject firstBall;
     private GameObject spawnedCoin;
@@ -112,7 +112,7 @@ public partial class PlayerController : MonoBehaviour
 
     bool isBlinking;
     float blinkTimer;
-    int bestRank;
+    int blinkStep;
 
     public Text bestScoreOrange;
     public Text besScorePurple;
@@ -129,8 +129,8 @@ public partial class PlayerController : MonoBehaviour
     public GameObject rightWheel;
     private Sequence fingerTween;
     private Sequence bodySequence;
-    private Sequence fingerMoveSequence;
-    Sequence coinSequence;
+    private Sequence leftWheelSequence;
+    Sequence rightWheelSequence;
     Sequence cloudSequence;
 
     public GameObject coinValue;
@@ -279,7 +279,7 @@ public partial class PlayerController : MonoBehaviour
         GameConfig.GetInstance().timealready = 0;
         GameConfig.GetInstance().continueUsed = false;
         cameraRestPosition = Camera.main.transform.position;
-        cloudIndex = 0;
+        coinsCollected = 0;
 
         StartCoroutine(CloudAnimation(GameProgress.GetInstance().GetSkin()));
         
