@@ -164,12 +164,12 @@ public class GameProgress
         }
     }
 
-    public void AddCheckedNum(int checkedNumv)
+    public void AddCheckedNum(int days)
     {
         // A missing key counts as 0, so the first add stores the argument itself.
         int newnum = GetCheckedNum();
 
-        newnum = newnum + checkedNumv;
+        newnum = newnum + days;
         PlayerPrefs.SetInt("checkedNum", newnum);
     }
     public int GetCheckedNum()
@@ -414,9 +414,9 @@ public class GameProgress
         }
     }
 
-    public void SetLastCheckin(int NewCheckin)
+    public void SetLastCheckin(int dayOfYear)
     {
-        PlayerPrefs.SetInt("lastCheckin", NewCheckin);
+        PlayerPrefs.SetInt("lastCheckin", dayOfYear);
     }
 
     public void SetDailyRecord(string newRecord)
@@ -559,10 +559,10 @@ public class GameProgress
     }
 
     //Player Skins isUnlocked
-    public bool IsPlayerSkinUnlocked(int nnn)
+    public bool IsPlayerSkinUnlocked(int skin)
     {
 
-        string key = "playerskin" + nnn.ToString();
+        string key = "playerskin" + skin.ToString();
         // Only the key's presence counts, so any stored value, even "no", means unlocked.
         if (PlayerPrefs.HasKey(key))
         {
@@ -595,9 +595,9 @@ public class GameProgress
         }
     }
 
-    public void UnlockPlayerSkin(int forplayers)
+    public void UnlockPlayerSkin(int skin)
     {
-        string key = "playerskin" + forplayers.ToString();
+        string key = "playerskin" + skin.ToString();
         PlayerPrefs.SetString(key, "yes");
     }
 
@@ -668,17 +668,17 @@ public class GameProgress
         PlayerPrefs.SetInt("Skin", NewSkin);
     }
 
-    public void UnlockSkin(int forurlocked)
+    public void UnlockSkin(int skin)
     {
-        string key = "skin" + forurlocked.ToString();
+        string key = "skin" + skin.ToString();
         PlayerPrefs.SetString(key, "yes");
     }
 
     //Skins isUnlocked
-    public bool IsSkinUnlocked(int nn)
+    public bool IsSkinUnlocked(int skin)
     {
 
-        string key = "skin" + nn.ToString();
+        string key = "skin" + skin.ToString();
         // Presence of the key alone marks the skin as unlocked, whatever value it holds.
         if (PlayerPrefs.HasKey(key))
         {
@@ -693,9 +693,9 @@ public class GameProgress
 
     //NO ADS
 
-    public void SetNoAds(string Sts)
+    public void SetNoAds(string value)
     {
-        PlayerPrefs.SetString("noads", Sts);
+        PlayerPrefs.SetString("noads", value);
     }
 
     public bool HasNoAds()
@@ -849,16 +849,16 @@ public class GameProgress
         }
     }
 
-    public void SetFirePower(float newSpeed)
+    public void SetFirePower(float newPower)
     {
-        PlayerPrefs.SetFloat("firePower", newSpeed);
+        PlayerPrefs.SetFloat("firePower", newPower);
     }
 
     // Coins rate
 
-    public void SetCoinsRate(float speedSet)
+    public void SetCoinsRate(float rate)
     {
-        PlayerPrefs.SetFloat("coinsRate", speedSet);
+        PlayerPrefs.SetFloat("coinsRate", rate);
     }
 
     public float GetCoinsRate()
@@ -878,10 +878,10 @@ public class GameProgress
 
     // Offline Earning rate
 
-    public void SetOfflineEarning(float speedSet)
+    public void SetOfflineEarning(float rate)
     {
         // Must use the same key text as GetOfflineEarning, misspelling included.
-        PlayerPrefs.SetFloat("offlineEaring", speedSet);
+        PlayerPrefs.SetFloat("offlineEaring", rate);
     }
 
     public float GetOfflineEarning()
@@ -923,9 +923,9 @@ public class GameProgress
         }
     }
 
-    public void SetFireSpeedPrice(float speedSet)
+    public void SetFireSpeedPrice(float price)
     {
-        PlayerPrefs.SetFloat("FireSpeedPrice", speedSet);
+        PlayerPrefs.SetFloat("FireSpeedPrice", price);
     }
 
     public float GetFireSpeedPrice()
@@ -943,9 +943,9 @@ public class GameProgress
         }
     }
 
-    public void SetFirePowerPrice(float speedSet)
+    public void SetFirePowerPrice(float price)
     {
-        PlayerPrefs.SetFloat("FirePowerPrice", speedSet);
+        PlayerPrefs.SetFloat("FirePowerPrice", price);
     }
 
     public float GetFirePowerPrice()
@@ -962,9 +962,9 @@ public class GameProgress
         }
     }
 
-    public void SetCoinsRatePrice(float speedSet)
+    public void SetCoinsRatePrice(float price)
     {
-        PlayerPrefs.SetFloat("CoinsRatePrice", speedSet);
+        PlayerPrefs.SetFloat("CoinsRatePrice", price);
     }
 
     public float GetCoinsRatePrice()
@@ -981,10 +981,10 @@ public class GameProgress
         }
     }
 
-    public void SetOfflineEarningPrice(float speedSet)
+    public void SetOfflineEarningPrice(float price)
     {
         // Must use the same key text as GetOfflineEarningPrice, "OfflineEaringPrice".
-        PlayerPrefs.SetFloat("OfflineEaringPrice", speedSet);
+        PlayerPrefs.SetFloat("OfflineEaringPrice", price);
     }
 
     public float GetOfflineEarningPrice()
@@ -1028,9 +1028,9 @@ public class GameProgress
     }
 
     //Coins Public Functions
-    public void SetCurrentCoins(float newScore)
+    public void SetCurrentCoins(float coins)
     {
-        PlayerPrefs.SetFloat("currentCoins", newScore);
+        PlayerPrefs.SetFloat("currentCoins", coins);
     }
     public float GetCurrentCoins()
     {
@@ -1061,9 +1061,9 @@ public class GameProgress
         }
     }
 
-    public void SetHasNewSkin(bool newScore)
+    public void SetHasNewSkin(bool hasNew)
     {
-        if (newScore)
+        if (hasNew)
         {
             PlayerPrefs.SetString("hasNewSkin", "yes");
         }
@@ -1073,9 +1073,9 @@ public class GameProgress
         }
     }
 
-    public void UnlockNewSkin(int forBool)
+    public void UnlockNewSkin(int skin)
     {
-        string key = "newskin" + forBool.ToString();
+        string key = "newskin" + skin.ToString();
         PlayerPrefs.SetString(key, "yes");
     }
 
@@ -1105,9 +1105,9 @@ public class GameProgress
     /// <summary>
     /// Locking keeps the key and sets it to "no", which IsNewSkinUnlocked reads as locked.
     /// </summary>
-    public void LockNewSkin(int forBools)
+    public void LockNewSkin(int skin)
     {
-        string key = "newskin" + forBools.ToString();
+        string key = "newskin" + skin.ToString();
         PlayerPrefs.SetString(key, "no");
     }
 

@@ -155,16 +155,16 @@ public class ParticleManager : MonoBehaviour
 
         GameObject.Find("Player").GetComponent<PlayerController>().ShakeCamera(0.1f, 0.03f);
     }
-    void startPaintParticle(Vector3 pos,int tag, int random)
+    void startPaintParticle(Vector3 pos,int size, int random)
     {
         ParticleSystem g = Instantiate(particlePaints[random]);
         g.transform.position = pos;
 
-        if (tag == 0)
+        if (size == 0)
         {
            
         }
-        else if (tag == 1 || tag == 2)
+        else if (size == 1 || size == 2)
         {
             g.transform.localScale += new Vector3(0.5f, 0, 0.5f);
         }

@@ -12,9 +12,9 @@ public partial class PlayerController : MonoBehaviour {
 			// Offsets are scaled by Screen.height / 960, so the buttons drop by the same share of
 			// the screen at any resolution. The audio button ends 1.2 button heights below
 			// settings, and the vibrate button ends 2.4 heights below.
-			audioButton.transform.DOMoveY(settingButton.transform.position.y - settingButton.GetComponent<RectTransform>().rect.height * 1.2f * (float)Screen.height / 960.0F, 0.2f).SetEase(Ease.OutBack);
-			vibrateButton.transform.DOMoveY(settingButton.transform.position.y - settingButton.GetComponent<RectTransform>().rect.height * 2.4f * (float)Screen.height / 960.0F, 0.2f).SetEase(Ease.OutBack);
-			settingBGButton.transform.DOMoveY(settingButton.transform.position.y - settingButton.GetComponent<RectTransform>().rect.height * 1.2f * (float)Screen.height / 960.0F, 0.2f).SetEase(Ease.OutBack);
+			audioButton.transform.DOMoveY(settingButton.transform.position.y - settingButton.GetComponent<RectTransform>().rect.height * 1.2f * Screen.height / 960.0F, 0.2f).SetEase(Ease.OutBack);
+			vibrateButton.transform.DOMoveY(settingButton.transform.position.y - settingButton.GetComponent<RectTransform>().rect.height * 2.4f * Screen.height / 960.0F, 0.2f).SetEase(Ease.OutBack);
+			settingBGButton.transform.DOMoveY(settingButton.transform.position.y - settingButton.GetComponent<RectTransform>().rect.height * 1.2f * Screen.height / 960.0F, 0.2f).SetEase(Ease.OutBack);
 			// The background is stretched to 3 times its height so it covers both dropped buttons.
 			settingBGButton.transform.DOScaleY(3.0f, 0.2f).SetEase(Ease.OutBack);
 		} else {
@@ -66,8 +66,8 @@ public partial class PlayerController : MonoBehaviour {
 		}
 
 		// The sliders show the counts returned by GetLockedSkinNum and GetLockedPlayerSkinNum.
-		SkinProgressSlider.value = (float)GameProgress.GetInstance().GetLockedSkinNum();
-		PlayerSkinProgressSlider.value = (float)GameProgress.GetInstance().GetLockedPlayerSkinNum();
+		SkinProgressSlider.value = GameProgress.GetInstance().GetLockedSkinNum();
+		PlayerSkinProgressSlider.value = GameProgress.GetInstance().GetLockedPlayerSkinNum();
 		float coins = GameProgress.GetInstance().GetCurrentCoins();
 		float playerPrice = GameProgress.GetInstance().GetPlayerPrice();
 		// The player-skin hint is shown only when the current coins cover the player price.
@@ -274,7 +274,7 @@ public partial class PlayerController : MonoBehaviour {
 		if (isBlinking) {
 			// blinkStep counts the 0.2 s blink steps here. Step n fires once blinkTimer reaches 0.2
 			// * n, so there are 15 steps within the 3 s window.
-			if ((blinkTimer >= 0.2 * (float)blinkStep) && (blinkTimer < 3)) {
+			if ((blinkTimer >= 0.2 * blinkStep) && (blinkTimer < 3)) {
 				// Even steps hide the body and both wheels, and odd steps show them, so the player
 				// starts the blink invisible.
 				if (blinkStep % 2 == 0) {

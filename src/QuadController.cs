@@ -12,29 +12,29 @@ public class QuadController : MonoBehaviour {
 
     }
     void OnCollisionEnter2D(Collision2D coll) {
-        // Vector2 is a struct, so vv is a copy. Edits below only take effect when it is written
+        // Vector2 is a struct, so velocity is a copy. Edits below only take effect when it is written
         // back at the end.
-        Vector2 vv = coll.gameObject.GetComponent<Rigidbody2D>().velocity;
+        Vector2 velocity = coll.gameObject.GetComponent<Rigidbody2D>().velocity;
 
         //튕겨질 때 적용될 속도를 ball object의 velocity에 강제로 설정함.
 
         if (coll.gameObject.tag == "Ball_s") {
-            vv.y = 5.5f;
+            velocity.y = 5.5f;
         }
 
         else if (coll.gameObject.tag == "Ball_m") {
-            vv.y = 6.0f;
+            velocity.y = 6.0f;
         }
 
         else if (coll.gameObject.tag == "Ball_l") {
-            vv.y = 7f;
+            velocity.y = 7f;
         }
 
         else if (coll.gameObject.tag == "Ball_xl") {
-            vv.y = 8f;
-            int checkSkin = GameProgress.GetInstance().GetSkin();
+            velocity.y = 8f;
+            int skin = GameProgress.GetInstance().GetSkin();
             // The extra animation and sound run only for skin 2 on the largest ball.
-            if (checkSkin == 2)
+            if (skin == 2)
             {
                 SkinAnimation.Instance.PlayRockBob();
                 AudioManager.Instance.PlayCrashSoundForGoldSkin();
@@ -56,6 +56,6 @@ public class QuadController : MonoBehaviour {
 
         // Only y is replaced, so horizontal speed carries through the bounce. Balls with other
         // tags, coins included, get their velocity written back unchanged.
-        coll.gameObject.GetComponent<Rigidbody2D>().velocity = vv;
+        coll.gameObject.GetComponent<Rigidbody2D>().velocity = velocity;
     }
 }
