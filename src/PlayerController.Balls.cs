@@ -390,8 +390,8 @@ public partial class PlayerController : MonoBehaviour
         float speedLevel = GameProgress.GetInstance().GetFireSpeed();
         // A higher fire speed shortens the spread tweens, but never below a base of 7. With base 7
         // the duration is 7 * 0.0008 = 0.0056 s, so the spread is almost instant.
-        float rdAmount = fireSpeed - (speedLevel / 10f);
-        if (rdAmount <= 7f) { rdAmount = 7f; }
+        float spreadBase = fireSpeed - (speedLevel / 10f);
+        if (spreadBase <= 7f) { spreadBase = 7f; }
 
         // The gap between the top of the cannon and the bottom of each projectile.
         float initialValue = 0.1f;
@@ -408,7 +408,7 @@ public partial class PlayerController : MonoBehaviour
                             transform.position.y + transform.localScale.y / 2 + fires[proIndex].transform.localScale.y / 2 + initialValue,
                             transform.position.z + 0.1f),
                         transform.rotation);
-                fire.transform.DOScaleX(0.4f, rdAmount * 0.0005f);
+                fire.transform.DOScaleX(0.4f, spreadBase * 0.0005f);
                 fire.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
             }
             else if (powerLevel >= 100 && powerLevel < 200)
@@ -424,10 +424,10 @@ public partial class PlayerController : MonoBehaviour
                         transform.position.y + transform.localScale.y / 2 + fires[proIndex].transform.localScale.y / 2 + initialValue,
                         transform.position.z + 0.1f),
                     transform.rotation);
-                fire.transform.DOScaleX(0.4f, rdAmount * 0.0008f);
-                fire.transform.DOMoveX(transform.position.x - 0.06f, rdAmount * 0.0008f);
-                fire2.transform.DOScaleX(0.4f, rdAmount * 0.0008f);
-                fire2.transform.DOMoveX(transform.position.x + 0.06f, rdAmount * 0.0008f);
+                fire.transform.DOScaleX(0.4f, spreadBase * 0.0008f);
+                fire.transform.DOMoveX(transform.position.x - 0.06f, spreadBase * 0.0008f);
+                fire2.transform.DOScaleX(0.4f, spreadBase * 0.0008f);
+                fire2.transform.DOMoveX(transform.position.x + 0.06f, spreadBase * 0.0008f);
                 fire.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
                 fire2.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
             }
@@ -449,11 +449,11 @@ public partial class PlayerController : MonoBehaviour
                         transform.position.y + transform.localScale.y / 2 + fires[proIndex].transform.localScale.y / 2 + initialValue,
                         transform.position.z + 0.1f),
                     transform.rotation);
-                fire.transform.DOScaleX(0.4f, rdAmount * 0.0008f);
-                fire2.transform.DOScaleX(0.4f, rdAmount * 0.0008f);
-                fire2.transform.DOMoveX(transform.position.x - 0.11f, rdAmount * 0.0008f);
-                fire3.transform.DOScaleX(0.4f, rdAmount * 0.0008f);
-                fire3.transform.DOMoveX(transform.position.x + 0.11f, rdAmount * 0.0008f);
+                fire.transform.DOScaleX(0.4f, spreadBase * 0.0008f);
+                fire2.transform.DOScaleX(0.4f, spreadBase * 0.0008f);
+                fire2.transform.DOMoveX(transform.position.x - 0.11f, spreadBase * 0.0008f);
+                fire3.transform.DOScaleX(0.4f, spreadBase * 0.0008f);
+                fire3.transform.DOMoveX(transform.position.x + 0.11f, spreadBase * 0.0008f);
                 fire.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
                 fire2.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
                 fire3.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
@@ -481,14 +481,14 @@ public partial class PlayerController : MonoBehaviour
                         transform.position.y + transform.localScale.y / 2 + fires[proIndex].transform.localScale.y / 2 + initialValue,
                         transform.position.z + 0.1f),
                     transform.rotation);
-                fire.transform.DOScaleX(0.4f, rdAmount * 0.0008f);
-                fire.transform.DOMoveX(transform.position.x - 0.06f, rdAmount * 0.0008f);
-                fire2.transform.DOScaleX(0.4f, rdAmount * 0.0008f);
-                fire2.transform.DOMoveX(transform.position.x - 0.17f, rdAmount * 0.0008f);
-                fire3.transform.DOScaleX(0.4f, rdAmount * 0.0008f);
-                fire3.transform.DOMoveX(transform.position.x + 0.06f, rdAmount * 0.0008f);
-                fire4.transform.DOScaleX(0.4f, rdAmount * 0.0008f);
-                fire4.transform.DOMoveX(transform.position.x + 0.17f, rdAmount * 0.0008f);
+                fire.transform.DOScaleX(0.4f, spreadBase * 0.0008f);
+                fire.transform.DOMoveX(transform.position.x - 0.06f, spreadBase * 0.0008f);
+                fire2.transform.DOScaleX(0.4f, spreadBase * 0.0008f);
+                fire2.transform.DOMoveX(transform.position.x - 0.17f, spreadBase * 0.0008f);
+                fire3.transform.DOScaleX(0.4f, spreadBase * 0.0008f);
+                fire3.transform.DOMoveX(transform.position.x + 0.06f, spreadBase * 0.0008f);
+                fire4.transform.DOScaleX(0.4f, spreadBase * 0.0008f);
+                fire4.transform.DOMoveX(transform.position.x + 0.17f, spreadBase * 0.0008f);
                 fire.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
                 fire2.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
                 fire3.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
@@ -524,15 +524,15 @@ public partial class PlayerController : MonoBehaviour
                     transform.rotation);
                 // The five-shot spread uses narrower projectiles, a scale of 0.35, and the shorter
                 // 0.0005 duration factor.
-                fire.transform.DOScaleX(0.35f, rdAmount * 0.0005f);
-                fire2.transform.DOScaleX(0.35f, rdAmount * 0.0005f);
-                fire2.transform.DOMoveX(transform.position.x - 0.1f, rdAmount * 0.0005f);
-                fire3.transform.DOScaleX(0.35f, rdAmount * 0.0005f);
-                fire3.transform.DOMoveX(transform.position.x - 0.2f, rdAmount * 0.0005f);
-                fire4.transform.DOScaleX(0.35f, rdAmount * 0.0005f);
-                fire4.transform.DOMoveX(transform.position.x + 0.1f, rdAmount * 0.0005f);
-                fire5.transform.DOScaleX(0.35f, rdAmount * 0.0005f);
-                fire5.transform.DOMoveX(transform.position.x + 0.2f, rdAmount * 0.0005f);
+                fire.transform.DOScaleX(0.35f, spreadBase * 0.0005f);
+                fire2.transform.DOScaleX(0.35f, spreadBase * 0.0005f);
+                fire2.transform.DOMoveX(transform.position.x - 0.1f, spreadBase * 0.0005f);
+                fire3.transform.DOScaleX(0.35f, spreadBase * 0.0005f);
+                fire3.transform.DOMoveX(transform.position.x - 0.2f, spreadBase * 0.0005f);
+                fire4.transform.DOScaleX(0.35f, spreadBase * 0.0005f);
+                fire4.transform.DOMoveX(transform.position.x + 0.1f, spreadBase * 0.0005f);
+                fire5.transform.DOScaleX(0.35f, spreadBase * 0.0005f);
+                fire5.transform.DOMoveX(transform.position.x + 0.2f, spreadBase * 0.0005f);
                 fire.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
                 fire2.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);
                 fire3.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 10f);

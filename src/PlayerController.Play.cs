@@ -17,17 +17,17 @@ public partial class PlayerController : MonoBehaviour {
         tutorialMask3.SetActive(true);
         upgradeTutorialText.gameObject.SetActive(true);
         upgradeTutorialImage.gameObject.SetActive(true);
-        Sequence m_text = DOTween.Sequence();
-        m_text.Append(upgradeTutorialText.transform.DOScale(1.1f, 1f));
-        m_text.Append(upgradeTutorialText.transform.DOScale(1f, 1f));
-        m_text.SetLoops(-1);
+        Sequence upgradeTextPulse = DOTween.Sequence();
+        upgradeTextPulse.Append(upgradeTutorialText.transform.DOScale(1.1f, 1f));
+        upgradeTextPulse.Append(upgradeTutorialText.transform.DOScale(1f, 1f));
+        upgradeTextPulse.SetLoops(-1);
 
-        Sequence m_fire = DOTween.Sequence();
+        Sequence fireLoop = DOTween.Sequence();
         float firePos = fireTutorial.transform.localPosition.y;
         // The shot rises 250 above its start and snaps back.
-        m_fire.Append(fireTutorial.transform.DOLocalMoveY(firePos + 250, 0.3f).SetEase(Ease.Linear));
-        m_fire.Append(fireTutorial.transform.DOLocalMoveY(firePos, 0.01f).SetEase(Ease.Linear));
-        m_fire.SetLoops(-1);
+        fireLoop.Append(fireTutorial.transform.DOLocalMoveY(firePos + 250, 0.3f).SetEase(Ease.Linear));
+        fireLoop.Append(fireTutorial.transform.DOLocalMoveY(firePos, 0.01f).SetEase(Ease.Linear));
+        fireLoop.SetLoops(-1);
 
     }
 
@@ -39,10 +39,10 @@ public partial class PlayerController : MonoBehaviour {
         tutorialMask4.SetActive(true);
         tapTutorialText.gameObject.SetActive(true);
 
-        Sequence m_text2 = DOTween.Sequence();
-        m_text2.Append(tapTutorialText.transform.DOScale(1.1f, 1f));
-        m_text2.Append(tapTutorialText.transform.DOScale(1f, 1f));
-        m_text2.SetLoops(-1);
+        Sequence tapTextPulse = DOTween.Sequence();
+        tapTextPulse.Append(tapTutorialText.transform.DOScale(1.1f, 1f));
+        tapTextPulse.Append(tapTutorialText.transform.DOScale(1f, 1f));
+        tapTextPulse.SetLoops(-1);
     }
 
 
@@ -138,13 +138,13 @@ public partial class PlayerController : MonoBehaviour {
                     offlineReward = offlineReward + 10;
                 }
 
-                int mulTemp = (int)Mathf.Ceil(multiple);
+                int capMultiple = (int)Mathf.Ceil(multiple);
                 // The cap uses the ceiling of multiple while the reward used its floor, so with
                 // multiple 2.5 the cap is 150. Anything above it is replaced by a random value in
                 // [45*m, 50*m), where the upper bound is excluded by the int Range overload.
-                if (offlineReward > 50 * mulTemp)
+                if (offlineReward > 50 * capMultiple)
                 {
-                    offlineReward = UnityEngine.Random.Range(45 * mulTemp, 50 * mulTemp);
+                    offlineReward = UnityEngine.Random.Range(45 * capMultiple, 50 * capMultiple);
                 }
 
                 SetFormattedValue(offlineCoin, offlineReward);
@@ -230,9 +230,9 @@ public partial class PlayerController : MonoBehaviour {
     public void RefreshScoreText()
     {
         PlayingScore.text = currentScore.ToString();
-        Sequence m_sequence = DOTween.Sequence();
-        m_sequence.Append(PlayingScore.transform.DOScale(1.2f, 0.1f));
-        m_sequence.Append(PlayingScore.transform.DOScale(1f, 0.1f));
+        Sequence scorePop = DOTween.Sequence();
+        scorePop.Append(PlayingScore.transform.DOScale(1.2f, 0.1f));
+        scorePop.Append(PlayingScore.transform.DOScale(1f, 0.1f));
     }
 
     
