@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 /// <summary>
 /// Needs a trigger Collider2D on this object, and at least one side of a contact needs a
 /// Rigidbody2D, for OnTriggerEnter2D to run.

@@ -272,8 +272,8 @@ public partial class PlayerController : MonoBehaviour {
 
 	public void UpdateBlink() {
 		if (isBlinking) {
-			// blinkStep counts the 0.2 s blink steps here. Step n fires once blinkTimer reaches 0.2
-			// * n, so there are 15 steps within the 3 s window.
+			// Step n fires once blinkTimer reaches 0.2 * n, so there are 15 steps within the 3 s
+			// window.
 			if ((blinkTimer >= 0.2 * blinkStep) && (blinkTimer < 3)) {
 				// Even steps hide the body and both wheels, and odd steps show them, so the player
 				// starts the blink invisible.
