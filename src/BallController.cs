@@ -21,7 +21,7 @@ public class BallController : MonoBehaviour
         TextMesh number = GetComponentInChildren<TextMesh>();
         int left = int.Parse(number.text) - 1;
         number.text = left.ToString();
-        GetComponentInChildren<TextMeshPro>().text = left < 1000 ? left.ToString() : Mathf.Ceil(left / 1000f).ToString("f1") + "K";
+        GetComponentInChildren<TextMeshPro>().text = left < 1000 ? left.ToString() : (left / 1000f).ToString("f1") + "K";
         player.AddScore(1);
 
         if (left <= 0)

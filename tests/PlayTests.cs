@@ -116,6 +116,11 @@ public class PlayTests : GameTest
         Assert.All(children, c => Assert.Same(Player.sprites[6], c.GetComponent<SpriteRenderer>().sprite));
         Assert.All(children, c => Assert.Equal((int.Parse(c.GetComponent<Text>().text) / 1000f).ToString("f1") + "K",
             c.GetComponentInChildren<TMPro.TextMeshPro>().text));
+
+        GameObject big = Ball("Ball_l", "2294", "2294");
+        Run("trigger target Fire");
+        Assert.Equal("2293", big.GetComponentInChildren<TextMesh>().text);
+        Assert.Equal("2.3K", big.GetComponentInChildren<TMPro.TextMeshPro>().text);
     }
 
     [Fact]
